@@ -1,0 +1,7 @@
+namespace AxSHDocVw
+{
+    /// <summary>
+    /// Handlers receive the raising control as sender and this event's argument object.
+    /// </summary>
+    public delegate void DWebBrowserEvents2_BeforeNavigate2EventHandler(object sender, DWebBrowserEvents2_BeforeNavigate2Event e);
+}
