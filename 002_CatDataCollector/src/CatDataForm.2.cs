@@ -3,36 +3,13 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 using CatCommon;
-using CatCommon.AccessManager;
 using CatCommon.ExceptionLog;
-using CatCommon.Compare;
 using CatCommon.LanguageData;
-using CatCommon.ErrorMSG;
-using CatCommon.SystemInfosInformation;
-using CatCommon.MessageOutput;
 
 namespace CatDataCollector
 {
     public partial class CatDataForm : Form
     {
-        private System.Windows.Forms.ToolStrip mainToolStrip ;
-        private System.Windows.Forms.ToolStripButton ReloadButton;
-        private System.Windows.Forms.DataGridView dataGrid;
-        private System.Windows.Forms.StatusStrip StatusBar;
-        private System.Windows.Forms.SaveFileDialog saveFileDialog;
-        private System.Windows.Forms.ToolStripStatusLabel statusLabel;
-        private System.Windows.Forms.ToolStripButton SaveButton;
-        private System.Windows.Forms.ToolStripDropDownButton ExportDropDown;
-        private System.Windows.Forms.ToolStripMenuItem ExportCsvMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem ExportSelectedMenuItem;
-        private System.Windows.Forms.ToolStripSeparator ExportSeparator;
-        private System.Windows.Forms.ToolStripMenuItem ExportExcelMenuItem;
-        private System.Windows.Forms.ToolStripButton CloseButton;
-        private System.Windows.Forms.ToolStripSeparator SecondSeparator;
-        private System.Windows.Forms.ToolStripButton KmlButton;
-        private System.Windows.Forms.ToolStripDropDownButton ReferenceDropDown;
-        private System.Windows.Forms.ToolStripSeparator FirstSeparator;
-        private bool exitOnLoad = false;
  
 
 

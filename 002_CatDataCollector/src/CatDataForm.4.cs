@@ -11,9 +11,6 @@ using CatCommon.LanguageData;
 using CatCommon.MSExcel;
 using CatCommon.CommonData;
 using System.Globalization;
-using CatCommon.Conversion;
-using CatCommon.PT;
-using CatCommon.CatHelper;
 
 namespace CatDataCollector
 {
@@ -205,7 +202,7 @@ namespace CatDataCollector
 
                     //-- Write style tag for Google Earth.
                     //-- This part is Static ! 
-                    WriteKmlHeader(kmlout);
+                    createKmlStyleElement(kmlout);
 
                     kmlout.WriteStartElement(KmlData.mszFolder);
                     string strLabelFormat = string.Empty;

@@ -9,6 +9,7 @@ using CatCommon;
 using CatCommon.LanguageData;
 using CatCommon.CatLoggingData;
 using CatCommon.CommonData;
+using CatCommon.Globals;
 using CatCommon.CatRegistry;
 using CatCommon.Utilities;
 using CatCommon.ExceptionLog;

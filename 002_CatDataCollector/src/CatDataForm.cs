@@ -13,6 +13,11 @@ namespace CatDataCollector {
         const string KmlNamespaceUri = "http://www.opengis.net/kml/2.2";
         const string GoogleExtNamespaceUri = "http://www.google.com/kml/ext/2.2";
 
+        /// <summary>
+        /// Names the worker threads and is the source of their log entries.
+        /// </summary>
+        internal const string FormText = "CatDataForm";
+
         private IContainer components;
         private ToolStrip mainToolStrip;
         private ToolStripButton ReloadButton;

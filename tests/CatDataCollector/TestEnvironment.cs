@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using CatCommon.CatLoggingData;
+using CatCommon.CommonData;
+using Microsoft.Win32;
+
+namespace Tests.CatDataCollector
+{
+    /// <summary>
+    /// Keeps the program's registry values and settings files of the tests in a temporary folder
+    /// (Mono's MONO_REGISTRY_PATH and XDG_CONFIG_HOME), and writes logging files for them.
+    /// </summary>
+    public static class TestEnvironment
+    {
+        public static readonly string Folder = Path.Combine(Path.GetTempPath(), "CatDataCollectorTests-" + Guid.NewGuid().ToString("N"));
+
+        static TestEnvironment()
+        {
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Folder, "registry"));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Folder, "config"));
+        }
+
+        /// <summary>
+        /// Starts a test with no saved settings and an empty data folder, which it returns.
+        /// </summary>
+        public static string Reset()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(CatCommon.CatRegistry.CatRegistry.KeyName, false);
+            string config = Path.Combine(Folder, "config");
+            if (Directory.Exists(config))
+            {
+                Directory.Delete(config, true);
+            }
+            string data = Path.Combine(Folder, "data");
+            if (Directory.Exists(data))
+            {
+                Directory.Delete(data, true);
+            }
+            Directory.CreateDirectory(data);
+            CatCommon.CatRegistry.CatRegistry.Instance.SetDataFolder(data);
+            return data;
+        }
+
+        /// <summary>
+        /// A record logged at the UTC date and time, with the depth and the record type.
+        /// </summary>
+        public static UnitLoggingData Record(int day, int month, int year, int hour, int minute, int second, ushort depth, eGpsFix type = eGpsFix.Normal)
+        {
+            UnitLoggingData record = new UnitLoggingData();
+            record.LocatorData.DateRTC = new Date((byte)day, (byte)month, (short)year);
+            record.LocatorData.TimeRTC = new Time((byte)hour, (byte)minute, (byte)second);
+            record.LocatorData.Depth = depth;
+            record.GpsData.Day = (byte)day;
+            record.GpsData.Month = (byte)month;
+            record.GpsData.Year = year;
+            record.GpsData.GPSFix = (int)type;
+            record.GpsData.NumberSatellites = 8;
+            record.GpsData.HorizontalDilution = 1.5;
+            record.GpsData.Latitude = 51.5 + minute / 1000.0;
+            record.GpsData.Longitude = -0.12;
+            record.GpsData.Altitude = 12;
+            return record;
+        }
+
+        /// <summary>
+        /// Writes the unit's logging file into the data folder.
+        /// </summary>
+        public static void WriteUnit(string serialNumber, params UnitLoggingData[] records)
+        {
+            CatLoggingData data = new CatLoggingData();
+            data.UnitLoggingData.AddRange(records);
+            data.Write(CatLoggingData.FileName(serialNumber));
+        }
+    }
+}
