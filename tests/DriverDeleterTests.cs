@@ -9,7 +9,6 @@ namespace Tests
     /// Runs the deleter's Main in a temporary current folder; under Mono the system folder is
     /// empty, so the drivers folder is taken relative to it.
     /// </summary>
-    [Collection("CurrentDirectory")]
     public class DriverDeleterTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

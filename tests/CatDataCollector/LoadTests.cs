@@ -11,7 +11,6 @@ using Table = global::CatDataCollector.CatDataTable.CatDataTable;
 
 namespace Tests.CatDataCollector
 {
-    [Collection("CatDataCollector")]
     public class LoadTests
     {
         [Fact]

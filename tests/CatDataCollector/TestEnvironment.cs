@@ -5,6 +5,9 @@ using CatCommon.CatLoggingData;
 using CatCommon.CommonData;
 using Microsoft.Win32;
 
+// The program's settings and records are one per process, so the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests.CatDataCollector
 {
     /// <summary>
