@@ -11,18 +11,12 @@ using Microsoft.Win32;
 namespace Tests.CatDataCollector
 {
     /// <summary>
-    /// Keeps the program's registry values and settings files of the tests in a temporary folder
-    /// (Mono's MONO_REGISTRY_PATH and XDG_CONFIG_HOME), and writes logging files for them.
+    /// Resets the program's registry values and settings files, which Tests.runsettings keeps in
+    /// TestHome in the test output folder, and writes logging files for the tests.
     /// </summary>
     public static class TestEnvironment
     {
-        public static readonly string Folder = Path.Combine(Path.GetTempPath(), "CatDataCollectorTests-" + Guid.NewGuid().ToString("N"));
-
-        static TestEnvironment()
-        {
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Folder, "registry"));
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Folder, "config"));
-        }
+        public static readonly string Folder = Path.GetFullPath("TestHome");
 
         /// <summary>
         /// Starts a test with no saved settings and an empty data folder, which it returns.
