@@ -307,8 +307,8 @@ namespace CatDataCollector
                 pinBlue = Convert.ToInt32(blue);
 
                 // Red 255, green 128 and blue 64 give "ff" + "40" + "80" + "FF" = "ff4080FF". The
-                // "X" format writes uppercase hex digits.
-                pinColourAbgr = string.Concat("ff", pinBlue.ToString("X"), pinGreen.ToString("X"), pinRed.ToString("X"));
+                // "X2" format writes two uppercase hex digits, so a channel below 16 keeps its "0".
+                pinColourAbgr = string.Concat("ff", pinBlue.ToString("X2"), pinGreen.ToString("X2"), pinRed.ToString("X2"));
             }
             catch (Exception ex)
             {
@@ -341,7 +341,7 @@ namespace CatDataCollector
                 pinBlue = Convert.ToInt32(blue);
 
                 // Same layout as the normal pin colour, built from the highlight settings.
-                pinColourAbgr = string.Concat("ff", pinBlue.ToString("X"), pinGreen.ToString("X"), pinRed.ToString("X"));
+                pinColourAbgr = string.Concat("ff", pinBlue.ToString("X2"), pinGreen.ToString("X2"), pinRed.ToString("X2"));
             }
             catch (Exception ex)
             {
@@ -375,7 +375,7 @@ namespace CatDataCollector
                 pinBlue = Convert.ToInt32(blue);
 
                 // Same layout as the normal pin colour, built from the special-pin settings.
-                pinColourAbgr = string.Concat("ff", pinBlue.ToString("X"), pinGreen.ToString("X"), pinRed.ToString("X"));
+                pinColourAbgr = string.Concat("ff", pinBlue.ToString("X2"), pinGreen.ToString("X2"), pinRed.ToString("X2"));
             }
             catch (Exception ex)
             {
