@@ -1,34 +1,61 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Xml.Serialization;
 using CatCommon.ExceptionLog;
+using CatCommon.Globals;
 
 namespace CatDataCollector.DataCollectionData
 {
     /// <summary>
-    /// The grid's fields that the user chose to show, in display order, kept in Fields.xml in the
-    /// program's settings folder.
+    /// One field of the grid and whether it is shown.
+    /// </summary>
+    public class Field
+    {
+        [XmlAttribute]
+        public string Name = string.Empty;
+
+        [XmlAttribute]
+        public bool Visible;
+
+        public Field()
+        {
+        }
+
+        public Field(string name, bool visible)
+        {
+            Name = name;
+            Visible = visible;
+        }
+    }
+
+    /// <summary>
+    /// The field choice of the field chooser: every field of the grid, the hidden ones too, with
+    /// whether it is shown, in display order. Kept in Fields.xml in the program's settings folder
+    /// and read again whenever that file changes.
     /// </summary>
     public class DataCollectionData
     {
         public static readonly DataCollectionData Instance = new DataCollectionData();
 
-        private static readonly XmlSerializer serializer = new XmlSerializer(typeof(List<string>));
+        private static readonly XmlSerializer serializer = new XmlSerializer(typeof(List<Field>), new XmlRootAttribute("Fields"));
+
+        private readonly object sync = new object();
 
         /// <summary>
-        /// Null while no choice is saved.
+        /// Null while no choice is saved. Replaced whole, never changed in place.
         /// </summary>
-        private List<string> visibleFields;
+        private List<Field> fields;
+
+        /// <summary>
+        /// Whether <see cref="fields"/> holds what the file had at <see cref="readTime"/>.
+        /// </summary>
+        private bool loaded;
+        private DateTime readTime;
 
         private DataCollectionData()
         {
-            if (File.Exists(FileName))
-            {
-                using (FileStream stream = File.OpenRead(FileName))
-                {
-                    visibleFields = (List<string>)serializer.Deserialize(stream);
-                }
-            }
         }
 
         public static string FileName
@@ -41,30 +68,103 @@ namespace CatDataCollector.DataCollectionData
         /// </summary>
         public bool Default
         {
-            get { return visibleFields == null; }
-        }
-
-        public void GetVisibleFields(ref List<string> fields)
-        {
-            fields = visibleFields == null ? new List<string>() : new List<string>(visibleFields);
-        }
-
-        public string GetNameFromDisplayIndex(int displayIndex)
-        {
-            return visibleFields[displayIndex];
+            get { return Saved() == null; }
         }
 
         /// <summary>
-        /// Saves the fields to show, in display order.
+        /// The names of the shown fields, in display order; none while no choice is saved.
         /// </summary>
-        public void SetVisibleFields(List<string> fields)
+        public void GetVisibleFields(ref List<string> visibleFields)
         {
-            Directory.CreateDirectory(ExceptionLog.SettingsFolder);
-            using (FileStream stream = File.Create(FileName))
+            visibleFields = VisibleNames();
+        }
+
+        /// <summary>
+        /// The name of the shown field at the display index.
+        /// </summary>
+        public string GetNameFromDisplayIndex(int displayIndex)
+        {
+            return VisibleNames()[displayIndex];
+        }
+
+        /// <summary>
+        /// Every field to offer: the saved ones in their order, then each of the columns that is
+        /// not among them (GPIO columns as the one GPIO field), shown only while no choice is
+        /// saved.
+        /// </summary>
+        public List<Field> GetFields(IEnumerable<string> columns)
+        {
+            List<Field> saved = Saved();
+            List<Field> result = saved == null ? new List<Field>() : saved.Select(field => new Field(field.Name, field.Visible)).ToList();
+            foreach (string column in columns)
             {
-                serializer.Serialize(stream, fields);
+                string name = column.StartsWith(Constants.sDataColumns_GPIO) ? Constants.sDataColumns_GPIO : column;
+                if (!result.Any(field => field.Name == name))
+                {
+                    result.Add(new Field(name, saved == null));
+                }
             }
-            visibleFields = new List<string>(fields);
+            return result;
+        }
+
+        /// <summary>
+        /// Saves every field with whether it is shown, in display order.
+        /// </summary>
+        public void SetFields(List<Field> newFields)
+        {
+            lock (sync)
+            {
+                Directory.CreateDirectory(ExceptionLog.SettingsFolder);
+                using (FileStream stream = File.Create(FileName))
+                {
+                    serializer.Serialize(stream, newFields);
+                }
+                fields = newFields.Select(field => new Field(field.Name, field.Visible)).ToList();
+                readTime = File.GetLastWriteTimeUtc(FileName);
+                loaded = true;
+            }
+        }
+
+        private List<string> VisibleNames()
+        {
+            List<Field> saved = Saved();
+            return saved == null ? new List<string>() : saved.Where(field => field.Visible).Select(field => field.Name).ToList();
+        }
+
+        /// <summary>
+        /// The saved fields, read again when the file has changed; null when none are saved or
+        /// the file cannot be read.
+        /// </summary>
+        private List<Field> Saved()
+        {
+            lock (sync)
+            {
+                if (!File.Exists(FileName))
+                {
+                    fields = null;
+                    loaded = false;
+                    return null;
+                }
+                DateTime writeTime = File.GetLastWriteTimeUtc(FileName);
+                if (!loaded || writeTime != readTime)
+                {
+                    try
+                    {
+                        using (FileStream stream = File.OpenRead(FileName))
+                        {
+                            fields = (List<Field>)serializer.Deserialize(stream);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        ExceptionLog.Instance.Write("DataCollectionData: " + FileName, ex);
+                        fields = null;
+                    }
+                    readTime = writeTime;
+                    loaded = true;
+                }
+                return fields;
+            }
         }
     }
 }
