@@ -78,7 +78,7 @@ namespace Tests.CatDataCollector
                             fields.SetItemChecked(i, chosen.Contains((string)fields.Items[i]));
                         }
                         fields.SelectedItem = "#1349";
-                        while (fields.Items.IndexOf("#1349") > fields.Items.IndexOf("#1308"))
+                        for (int up = 0; up < fields.Items.Count && fields.Items.IndexOf("#1349") > fields.Items.IndexOf("#1308"); up++)
                         {
                             DialogDriver.Click(chooser, "upButton");
                         }

@@ -32,27 +32,14 @@ namespace CatDataCollector.DataCollectionData
 
     /// <summary>
     /// The field choice of the field chooser: every field of the grid, the hidden ones too, with
-    /// whether it is shown, in display order. Kept in Fields.xml in the program's settings folder
-    /// and read again whenever that file changes.
+    /// whether it is shown, in display order. Kept in Fields.xml in the program's settings folder,
+    /// which is read at each use.
     /// </summary>
     public class DataCollectionData
     {
         public static readonly DataCollectionData Instance = new DataCollectionData();
 
         private static readonly XmlSerializer serializer = new XmlSerializer(typeof(List<Field>), new XmlRootAttribute("Fields"));
-
-        private readonly object sync = new object();
-
-        /// <summary>
-        /// Null while no choice is saved. Replaced whole, never changed in place.
-        /// </summary>
-        private List<Field> fields;
-
-        /// <summary>
-        /// Whether <see cref="fields"/> holds what the file had at <see cref="readTime"/>.
-        /// </summary>
-        private bool loaded;
-        private DateTime readTime;
 
         private DataCollectionData()
         {
@@ -112,16 +99,10 @@ namespace CatDataCollector.DataCollectionData
         /// </summary>
         public void SetFields(List<Field> newFields)
         {
-            lock (sync)
+            Directory.CreateDirectory(ExceptionLog.SettingsFolder);
+            using (FileStream stream = File.Create(FileName))
             {
-                Directory.CreateDirectory(ExceptionLog.SettingsFolder);
-                using (FileStream stream = File.Create(FileName))
-                {
-                    serializer.Serialize(stream, newFields);
-                }
-                fields = newFields.Select(field => new Field(field.Name, field.Visible)).ToList();
-                readTime = File.GetLastWriteTimeUtc(FileName);
-                loaded = true;
+                serializer.Serialize(stream, newFields);
             }
         }
 
@@ -132,38 +113,25 @@ namespace CatDataCollector.DataCollectionData
         }
 
         /// <summary>
-        /// The saved fields, read again when the file has changed; null when none are saved or
-        /// the file cannot be read.
+        /// The saved fields; null when none are saved or the file cannot be read.
         /// </summary>
         private List<Field> Saved()
         {
-            lock (sync)
+            if (!File.Exists(FileName))
             {
-                if (!File.Exists(FileName))
+                return null;
+            }
+            try
+            {
+                using (FileStream stream = File.OpenRead(FileName))
                 {
-                    fields = null;
-                    loaded = false;
-                    return null;
+                    return (List<Field>)serializer.Deserialize(stream);
                 }
-                DateTime writeTime = File.GetLastWriteTimeUtc(FileName);
-                if (!loaded || writeTime != readTime)
-                {
-                    try
-                    {
-                        using (FileStream stream = File.OpenRead(FileName))
-                        {
-                            fields = (List<Field>)serializer.Deserialize(stream);
-                        }
-                    }
-                    catch (Exception ex)
-                    {
-                        ExceptionLog.Instance.Write("DataCollectionData: " + FileName, ex);
-                        fields = null;
-                    }
-                    readTime = writeTime;
-                    loaded = true;
-                }
-                return fields;
+            }
+            catch (Exception ex)
+            {
+                ExceptionLog.Instance.Write("DataCollectionData: " + FileName, ex);
+                return null;
             }
         }
     }
