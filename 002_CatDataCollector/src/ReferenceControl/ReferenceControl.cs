@@ -43,12 +43,12 @@ namespace CatDataCollector.ReferenceControl
             // 
             this.referenceLabel.Location = new System.Drawing.Point(6, 9);
             this.referenceLabel.Name = "referenceLabel";
-            this.referenceLabel.Size = new System.Drawing.Size(80, 20);
+            this.referenceLabel.Size = new System.Drawing.Size(100, 20);
             this.referenceLabel.Text = "Reference";
             // 
             // referenceTextBox
             // 
-            this.referenceTextBox.Location = new System.Drawing.Point(90, 6);
+            this.referenceTextBox.Location = new System.Drawing.Point(110, 6);
             this.referenceTextBox.Name = "referenceTextBox";
             this.referenceTextBox.Size = new System.Drawing.Size(180, 20);
             this.referenceTextBox.TabIndex = 0;
@@ -57,12 +57,12 @@ namespace CatDataCollector.ReferenceControl
             // 
             this.plantNumberLabel.Location = new System.Drawing.Point(6, 35);
             this.plantNumberLabel.Name = "plantNumberLabel";
-            this.plantNumberLabel.Size = new System.Drawing.Size(80, 20);
+            this.plantNumberLabel.Size = new System.Drawing.Size(100, 20);
             this.plantNumberLabel.Text = "Plant number";
             // 
             // plantNumberTextBox
             // 
-            this.plantNumberTextBox.Location = new System.Drawing.Point(90, 32);
+            this.plantNumberTextBox.Location = new System.Drawing.Point(110, 32);
             this.plantNumberTextBox.Name = "plantNumberTextBox";
             this.plantNumberTextBox.Size = new System.Drawing.Size(180, 20);
             this.plantNumberTextBox.TabIndex = 1;
@@ -71,19 +71,19 @@ namespace CatDataCollector.ReferenceControl
             // 
             this.freeTextLabel.Location = new System.Drawing.Point(6, 61);
             this.freeTextLabel.Name = "freeTextLabel";
-            this.freeTextLabel.Size = new System.Drawing.Size(80, 20);
+            this.freeTextLabel.Size = new System.Drawing.Size(100, 20);
             this.freeTextLabel.Text = "Free text";
             // 
             // freeTextTextBox
             // 
-            this.freeTextTextBox.Location = new System.Drawing.Point(90, 58);
+            this.freeTextTextBox.Location = new System.Drawing.Point(110, 58);
             this.freeTextTextBox.Name = "freeTextTextBox";
             this.freeTextTextBox.Size = new System.Drawing.Size(180, 20);
             this.freeTextTextBox.TabIndex = 2;
             // 
             // applyButton
             // 
-            this.applyButton.Location = new System.Drawing.Point(195, 86);
+            this.applyButton.Location = new System.Drawing.Point(215, 86);
             this.applyButton.Name = "applyButton";
             this.applyButton.Size = new System.Drawing.Size(75, 23);
             this.applyButton.TabIndex = 3;
@@ -100,7 +100,7 @@ namespace CatDataCollector.ReferenceControl
             this.Controls.Add(this.freeTextTextBox);
             this.Controls.Add(this.applyButton);
             this.Name = "ReferenceControl";
-            this.Size = new System.Drawing.Size(276, 115);
+            this.Size = new System.Drawing.Size(296, 115);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
