@@ -472,11 +472,12 @@ namespace CatDataCollector
 
         /// <summary>
         /// Called through Invoke from PopulateDataGridWithReference, so it runs on the form's
-        /// thread.
+        /// thread. The grid is unbound, as in StartPopulate, so that the worker thread reloads the
+        /// table unseen by the grid; FinishReference binds it again.
         /// </summary>
         private void ClearGridData()
         {
-            dataGrid.DataSource = CatDataTable.CatDataTable.Instance.mDataTable;
+            dataGrid.DataSource = null;
             dataGrid.Rows.Clear();
         }
     }
