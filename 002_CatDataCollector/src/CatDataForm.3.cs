@@ -100,7 +100,8 @@ namespace CatDataCollector
         }
 
         /// <summary>
-        /// Unlike StartPopulate, this leaves the grid bound until FinishReference rebinds it.
+        /// Unlike StartPopulate, this leaves the grid bound; ClearGridData unbinds it before the
+        /// reload, and FinishReference binds it again.
         /// </summary>
         void StartReference()
         {
