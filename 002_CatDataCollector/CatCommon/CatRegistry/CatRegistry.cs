@@ -113,13 +113,7 @@ namespace CatCommon.CatRegistry
         /// </summary>
         public DateFormat GetDateFormat()
         {
-            string name = string.Empty;
-            DateFormat format;
-            if (GetValue("DateFormat", ref name) && Enum.TryParse(name, out format))
-            {
-                return format;
-            }
-            return DateFormat.Format_DDMMYYYY;
+            return GetFormat("DateFormat", DateFormat.Format_DDMMYYYY);
         }
 
         /// <summary>
@@ -143,13 +137,17 @@ namespace CatCommon.CatRegistry
         /// </summary>
         public DepthFormat GetDepthFormat()
         {
-            string name = string.Empty;
-            DepthFormat format;
-            if (GetValue("DepthFormat", ref name) && Enum.TryParse(name, out format))
-            {
-                return format;
-            }
-            return DepthFormat.Format_Metric;
+            return GetFormat("DepthFormat", DepthFormat.Format_Metric);
+        }
+
+        /// <summary>
+        /// The format saved by its name under the value name, or the default.
+        /// </summary>
+        private T GetFormat<T>(string name, T defaultFormat) where T : struct
+        {
+            string text = string.Empty;
+            T format;
+            return GetValue(name, ref text) && Enum.TryParse(text, out format) ? format : defaultFormat;
         }
 
         public void SetDepthFormat(DepthFormat format)

@@ -18,14 +18,12 @@ namespace CatDataCollector.DataFilterForm
     /// format). OK saves the ticked dates with SelectionData and, once the dialog has closed,
     /// raises the display event, so the grid reloads with those records.
     /// </summary>
-    public class DataFilterForm : Form
+    public class DataFilterForm : DisplayDialog
     {
         private Label promptLabel;
         private TreeView dataTreeView;
         private Button okButton;
         private Button cancelButton;
-        private CatDataEvent.CatDataEvent.DisplayEventHandler displayEvent;
-        private bool accepted;
         /// <summary>
         /// Set while ticks are passed on to other nodes, so that doing so does not pass them on
         /// again.
@@ -109,11 +107,6 @@ namespace CatDataCollector.DataFilterForm
             this.ResumeLayout(false);
         }
 
-        public void SetDisplayEvent(CatDataEvent.CatDataEvent.DisplayEventHandler handler)
-        {
-            displayEvent = handler;
-        }
-
         /// <summary>
         /// The tree is read anew each time the dialog opens, since the data folder, its files and
         /// the date format may have changed.
@@ -125,16 +118,6 @@ namespace CatDataCollector.DataFilterForm
                 Populate();
             }
             base.OnVisibleChanged(e);
-            // The grid reloads once the dialog is hidden, so the wait dialog of the reload does
-            // not show over this one.
-            if (!Visible && accepted)
-            {
-                accepted = false;
-                if (displayEvent != null)
-                {
-                    displayEvent(this, EventArgs.Empty);
-                }
-            }
         }
 
         /// <summary>
@@ -151,7 +134,6 @@ namespace CatDataCollector.DataFilterForm
             dataTreeView.BeginUpdate();
             try
             {
-                accepted = false;
                 dataTreeView.Nodes.Clear();
 
                 string dataFolder = string.Empty;
@@ -289,8 +271,7 @@ namespace CatDataCollector.DataFilterForm
                     }
                 }
                 SelectionData.Write(selections);
-                accepted = true;
-                this.DialogResult = DialogResult.OK;
+                Accept();
             }
             catch (Exception ex)
             {

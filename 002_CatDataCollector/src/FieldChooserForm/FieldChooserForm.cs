@@ -14,7 +14,7 @@ namespace CatDataCollector.FieldChooserForm
     /// through DataCollectionData and, once the dialog has closed, raises the display event, so
     /// the grid reloads with those columns.
     /// </summary>
-    public class FieldChooserForm : Form
+    public class FieldChooserForm : DisplayDialog
     {
         private Label promptLabel;
         private CheckedListBox fieldsListBox;
@@ -22,8 +22,6 @@ namespace CatDataCollector.FieldChooserForm
         private Button downButton;
         private Button okButton;
         private Button cancelButton;
-        private CatDataEvent.CatDataEvent.DisplayEventHandler displayEvent;
-        private bool accepted;
 
         public FieldChooserForm()
         {
@@ -128,11 +126,6 @@ namespace CatDataCollector.FieldChooserForm
             this.ResumeLayout(false);
         }
 
-        public void SetDisplayEvent(CatDataEvent.CatDataEvent.DisplayEventHandler handler)
-        {
-            displayEvent = handler;
-        }
-
         /// <summary>
         /// Lists every field with the saved choice: the saved fields in their order, then the
         /// grid's columns that the choice does not name yet.
@@ -141,7 +134,6 @@ namespace CatDataCollector.FieldChooserForm
         {
             try
             {
-                accepted = false;
                 List<string> columns = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Cast<DataColumn>().Select(column => column.ColumnName).ToList();
                 fieldsListBox.BeginUpdate();
                 fieldsListBox.Items.Clear();
@@ -218,29 +210,11 @@ namespace CatDataCollector.FieldChooserForm
                     fields.Add(new Field(fieldsListBox.Items[i].ToString(), fieldsListBox.GetItemChecked(i)));
                 }
                 DataCollectionData.DataCollectionData.Instance.SetFields(fields);
-                accepted = true;
-                this.DialogResult = DialogResult.OK;
+                Accept();
             }
             catch (Exception ex)
             {
                 ExceptionLog.Instance.Write("FieldChooserForm.SaveChoice", ex);
-            }
-        }
-
-        /// <summary>
-        /// The grid reloads once the dialog is hidden, so the wait dialog of the reload does not
-        /// show over this one.
-        /// </summary>
-        protected override void OnVisibleChanged(EventArgs e)
-        {
-            base.OnVisibleChanged(e);
-            if (!Visible && accepted)
-            {
-                accepted = false;
-                if (displayEvent != null)
-                {
-                    displayEvent(this, EventArgs.Empty);
-                }
             }
         }
     }

@@ -17,7 +17,7 @@ namespace CatDataCollector.OptionsForm
     /// the saved values; OK saves them and, once the dialog has closed, raises the display event,
     /// so the grid reloads with them.
     /// </summary>
-    public class OptionsForm : Form
+    public class OptionsForm : DisplayDialog
     {
         private Label dateFormatLabel;
         private ComboBox dateFormatComboBox;
@@ -30,8 +30,6 @@ namespace CatDataCollector.OptionsForm
         private Button browseButton;
         private Button okButton;
         private Button cancelButton;
-        private CatDataEvent.CatDataEvent.DisplayEventHandler displayEvent;
-        private bool accepted;
 
         public OptionsForm()
         {
@@ -177,11 +175,6 @@ namespace CatDataCollector.OptionsForm
             this.PerformLayout();
         }
 
-        public void SetDisplayEvent(CatDataEvent.CatDataEvent.DisplayEventHandler handler)
-        {
-            displayEvent = handler;
-        }
-
         /// <summary>
         /// The choices of the three combo boxes; each item's Tag is the value that is saved.
         /// </summary>
@@ -232,20 +225,9 @@ namespace CatDataCollector.OptionsForm
         {
             if (Visible)
             {
-                accepted = false;
                 ShowSavedOptions();
             }
             base.OnVisibleChanged(e);
-            // The grid reloads once the dialog is hidden, so the wait dialog of the reload does
-            // not show over this one.
-            if (!Visible && accepted)
-            {
-                accepted = false;
-                if (displayEvent != null)
-                {
-                    displayEvent(this, EventArgs.Empty);
-                }
-            }
         }
 
         private void ShowSavedOptions()
@@ -328,8 +310,7 @@ namespace CatDataCollector.OptionsForm
                 CatRegistry.Instance.SetTimeZone(SelectedTag(timeZoneComboBox));
                 CatRegistry.Instance.SetDataFolder(dataFolder);
                 ApplyDateFormat();
-                accepted = true;
-                this.DialogResult = DialogResult.OK;
+                Accept();
             }
             catch (Exception ex)
             {
