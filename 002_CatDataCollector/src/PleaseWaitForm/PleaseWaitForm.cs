@@ -16,6 +16,16 @@ namespace CatDataCollector.PleaseWaitForm
         public PleaseWaitForm()
         {
             InitializeComponent();
+            Application.Idle += CloseWhenIdle;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                Application.Idle -= CloseWhenIdle;
+            }
+            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
@@ -73,18 +83,22 @@ namespace CatDataCollector.PleaseWaitForm
         }
 
         /// <summary>
-        /// Closes the dialog; when the job finishes before the dialog is up, it closes as soon as
-        /// it shows.
+        /// Closes the dialog once its own message loop is idle. A job may finish before the
+        /// dialog is up, or while it is still being shown (under Mono the job's finishing call can
+        /// run inside the showing, and closing then leaves the showing waiting for ever); the
+        /// dialog then closes as soon as it is up.
         /// </summary>
         public new void Close()
         {
-            if (Visible)
+            closeRequested = true;
+        }
+
+        private void CloseWhenIdle(object sender, EventArgs e)
+        {
+            if (closeRequested && Visible)
             {
+                closeRequested = false;
                 base.Close();
-            }
-            else
-            {
-                closeRequested = true;
             }
         }
 
@@ -92,11 +106,6 @@ namespace CatDataCollector.PleaseWaitForm
         {
             base.OnShown(e);
             ShowProgressText();
-            if (closeRequested)
-            {
-                closeRequested = false;
-                base.Close();
-            }
         }
     }
 }
