@@ -180,9 +180,10 @@ namespace CatDataCollector.OptionsForm
         /// </summary>
         private void AddChoices()
         {
-            dateFormatComboBox.Items.Add(new ComboBoxItem("DD/MM/YYYY", DateFormat.Format_DDMMYYYY.ToString()));
-            dateFormatComboBox.Items.Add(new ComboBoxItem("MM/DD/YYYY", DateFormat.Format_MMDDYYYY.ToString()));
-            dateFormatComboBox.Items.Add(new ComboBoxItem("YYYY/MM/DD", DateFormat.Format_YYYYMMDD.ToString()));
+            foreach (DateFormat format in Enum.GetValues(typeof(DateFormat)))
+            {
+                dateFormatComboBox.Items.Add(new ComboBoxItem(Date.Pattern(format).ToUpperInvariant(), format.ToString()));
+            }
 
             depthFormatComboBox.Items.Add(new ComboBoxItem(LanguageData.Instance.GetTagFromName("CCO_006_0010_OptionsForm", "Metric (m)"), DepthFormat.Format_Metric.ToString()));
             depthFormatComboBox.Items.Add(new ComboBoxItem(LanguageData.Instance.GetTagFromName("CCO_006_0011_OptionsForm", "Imperial (ft)"), DepthFormat.Format_Imperial.ToString()));
