@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using CatCommon.CatLoggingData;
 using CatCommon.CatRegistry;
 using CatCommon.CommonData;
 using CatCommon.KMLOptionsForm;
@@ -115,6 +116,49 @@ namespace Tests.CatDataCollector
                 Assert.False(reloaded);
                 Fields.Instance.GetVisibleFields(ref visible);
                 Assert.Equal(chosen, visible);
+            }
+            TestEnvironment.Reset();
+        }
+
+        [Fact]
+        public void ViewToFileIsEnabledAgainOnceTheChoiceShowsEveryField()
+        {
+            TestEnvironment.Reset();
+            CatRegistry.Instance.SetTimeZone(TimeZoneInfo.Utc.DisplayName);
+            TestEnvironment.WriteUnit("12-345678", TestEnvironment.Record(1, 3, 2026, 10, 0, 0, 1234),
+                TestEnvironment.Record(1, 3, 2026, 10, 1, 0, 1234, eGpsFix.Reference));
+            WriteSelection("12-345678", "01/03/2026");
+
+            using (CatDataForm form = new CatDataForm())
+            {
+                form.Show();
+                Form chooser = (Form)typeof(CatDataForm).GetField("fieldChooserForm", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                ToolStripItem viewToFile = (ToolStripItem)typeof(CatDataForm).GetField("ExportExcelMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                DataGridView grid = (DataGridView)typeof(CatDataForm).GetField("dataGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                // Chooses the fields in the main window's field chooser, whose OK reloads the grid,
+                // then selects the Reference row.
+                Func<bool, bool> choose = showEvery =>
+                {
+                    ((FieldChooserForm)chooser).Populate();
+                    DialogDriver.Run(chooser, () =>
+                    {
+                        CheckedListBox fields = DialogDriver.Find<CheckedListBox>(chooser, "fieldsListBox");
+                        for (int i = 0; i < fields.Items.Count; i++)
+                        {
+                            fields.SetItemChecked(i, showEvery || (string)fields.Items[i] != "#1222");
+                        }
+                        DialogDriver.Click(chooser, "okButton");
+                    });
+                    grid.ClearSelection();
+                    grid.Rows[1].Selected = true;
+                    return viewToFile.Enabled;
+                };
+
+                int fieldCount = grid.Columns.Count;
+                Assert.False(choose(false));
+                Assert.Equal(fieldCount - 1, grid.Columns.Count);
+                Assert.True(choose(true));
+                Assert.Equal(fieldCount, grid.Columns.Count);
             }
             TestEnvironment.Reset();
         }

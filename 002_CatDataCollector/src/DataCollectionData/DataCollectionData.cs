@@ -51,11 +51,15 @@ namespace CatDataCollector.DataCollectionData
         }
 
         /// <summary>
-        /// True while no field choice is saved: the grid shows every field.
+        /// True while no field choice is saved, or the saved one shows every field (in any order).
         /// </summary>
         public bool Default
         {
-            get { return Saved() == null; }
+            get
+            {
+                List<Field> saved = Saved();
+                return saved == null || saved.All(choice => choice.Visible);
+            }
         }
 
         /// <summary>
