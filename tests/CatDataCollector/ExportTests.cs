@@ -15,6 +15,7 @@ using Microsoft.Win32;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using Xunit;
+using Timer = System.Windows.Forms.Timer;
 
 namespace Tests.CatDataCollector
 {
@@ -121,6 +122,74 @@ namespace Tests.CatDataCollector
             Assert.Equal("12-345678", row[0]);
             Assert.Equal(new DateTime(2026, 3, 1).ToShortDateString(), row[5]);
             Assert.Equal("10:02:00", row[6]);
+        }
+
+        /// <summary>
+        /// Runs the export as the menu's save dialog does, with a wait dialog up while the worker
+        /// runs; answers a message box with OK and returns its title, null if none showed. A
+        /// wait dialog still up after 20 seconds is closed and fails the test.
+        /// </summary>
+        private static string StartExport(CatDataForm form, string file)
+        {
+            Field("StateText4").SetValue(form, file);
+            Form waitForm = (Form)Field("waitForm").GetValue(form);
+            string message = null;
+            DateTime deadline = DateTime.Now.AddSeconds(20);
+            DateTime shown = DateTime.MaxValue;
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(open => open.GetType().Name.Contains("MessageBox"));
+                    // The box is answered after a while, as by a user, once its own message loop has idled.
+                    shown = box == null ? DateTime.MaxValue : shown == DateTime.MaxValue ? DateTime.Now : shown;
+                    if (shown < DateTime.Now.AddSeconds(-0.5))
+                    {
+                        message = box.Text;
+                        box.DialogResult = DialogResult.OK;
+                    }
+                    else if (DateTime.Now > deadline && waitForm.Visible)
+                    {
+                        waitForm.DialogResult = DialogResult.Abort;
+                        message = "wait dialog stayed up";
+                    }
+                };
+                timer.Start();
+                typeof(CatDataForm).GetMethod("StartExport", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+            }
+            Assert.False(waitForm.Visible);
+            Assert.True(form.CanFocus);
+            return message;
+        }
+
+        [Fact]
+        public void ExportWhoseFileCanNotBeOpenedEndsAfterTheMessage()
+        {
+            // Enough rows that the wait dialog is up before the export ends, as for a user.
+            CatDataForm form = ShowRows(Enumerable.Range(0, 300).Select(i => TestEnvironment.Record(1, 3, 2026, 10 + i / 60, i % 60, 0, 1234)).ToArray(), 0);
+            string file = Path.Combine(TestEnvironment.Folder, "data", "export.csv");
+            // An association, so the program tries to open the file, which Mono refuses for a data file.
+            using (RegistryKey extension = Registry.ClassesRoot.CreateSubKey(".csv"))
+            using (RegistryKey command = Registry.ClassesRoot.CreateSubKey(@"csvfile\shell\open\command"))
+            {
+                extension.SetValue(string.Empty, "csvfile");
+                command.SetValue(string.Empty, "\"/usr/bin/soffice\" \"%1\"");
+            }
+            try
+            {
+                Assert.Equal("Error", StartExport(form, file));
+                Assert.Equal(3, File.ReadAllLines(file).Length);
+            }
+            finally
+            {
+                Registry.ClassesRoot.DeleteSubKeyTree(".csv");
+                Registry.ClassesRoot.DeleteSubKeyTree("csvfile");
+            }
+            // The next export, with nothing to open it, shows no message.
+            File.Delete(file);
+            Assert.Null(StartExport(form, file));
+            Assert.True(File.Exists(file));
+            form.Dispose();
         }
 
         [Fact]

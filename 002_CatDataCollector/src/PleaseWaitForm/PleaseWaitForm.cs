@@ -86,7 +86,8 @@ namespace CatDataCollector.PleaseWaitForm
         /// Closes the dialog once its own message loop is idle. A job may finish before the
         /// dialog is up, or while it is still being shown (under Mono the job's finishing call can
         /// run inside the showing, and closing then leaves the showing waiting for ever); the
-        /// dialog then closes as soon as it is up.
+        /// dialog then closes as soon as it is up. While a message box shows over it, the dialog
+        /// is disabled and a close would be ignored, so it closes once the message is answered.
         /// </summary>
         public new void Close()
         {
@@ -95,7 +96,7 @@ namespace CatDataCollector.PleaseWaitForm
 
         private void CloseWhenIdle(object sender, EventArgs e)
         {
-            if (closeRequested && Visible)
+            if (closeRequested && Visible && Enabled)
             {
                 closeRequested = false;
                 base.Close();
