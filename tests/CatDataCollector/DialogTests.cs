@@ -132,14 +132,14 @@ namespace Tests.CatDataCollector
             using (CatDataForm form = new CatDataForm())
             {
                 form.Show();
-                Form chooser = (Form)typeof(CatDataForm).GetField("fieldChooserForm", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                ToolStripItem viewToFile = (ToolStripItem)typeof(CatDataForm).GetField("ExportExcelMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                DataGridView grid = (DataGridView)typeof(CatDataForm).GetField("dataGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                FieldChooserForm chooser = (FieldChooserForm)TestEnvironment.Field("fieldChooserForm").GetValue(form);
+                ToolStripItem viewToFile = (ToolStripItem)TestEnvironment.Field("ExportExcelMenuItem").GetValue(form);
+                DataGridView grid = (DataGridView)TestEnvironment.Field("dataGrid").GetValue(form);
                 // Chooses the fields in the main window's field chooser, whose OK reloads the grid,
                 // then selects the Reference row.
                 Func<bool, bool> choose = showEvery =>
                 {
-                    ((FieldChooserForm)chooser).Populate();
+                    chooser.Populate();
                     DialogDriver.Run(chooser, () =>
                     {
                         CheckedListBox fields = DialogDriver.Find<CheckedListBox>(chooser, "fieldsListBox");

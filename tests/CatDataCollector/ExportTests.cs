@@ -35,7 +35,7 @@ namespace Tests.CatDataCollector
             SelectionData.Write(new List<Selection> { new Selection { SerialNumber = "12-345678", Dates = { "01/03/2026" } } });
             CatDataForm form = new CatDataForm();
             form.Show();
-            DataGridView grid = (DataGridView)Field("dataGrid").GetValue(form);
+            DataGridView grid = (DataGridView)TestEnvironment.Field("dataGrid").GetValue(form);
             grid.ClearSelection();
             foreach (int index in selected)
             {
@@ -44,18 +44,13 @@ namespace Tests.CatDataCollector
             return form;
         }
 
-        private static FieldInfo Field(string name)
-        {
-            return typeof(CatDataForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
-        }
-
         /// <summary>
         /// Runs the export to a file of the extension in the data folder, as the menu's dialog does.
         /// </summary>
         private static string Export(CatDataForm form, string extension)
         {
             string file = Path.Combine(TestEnvironment.Folder, "data", "export" + extension);
-            Field("StateText4").SetValue(form, file);
+            TestEnvironment.Field("StateText4").SetValue(form, file);
             form.Output();
             form.Dispose();
             return file;
@@ -131,8 +126,8 @@ namespace Tests.CatDataCollector
         /// </summary>
         private static string StartExport(CatDataForm form, string file)
         {
-            Field("StateText4").SetValue(form, file);
-            Form waitForm = (Form)Field("waitForm").GetValue(form);
+            TestEnvironment.Field("StateText4").SetValue(form, file);
+            Form waitForm = (Form)TestEnvironment.Field("waitForm").GetValue(form);
             string message = null;
             DateTime deadline = DateTime.Now.AddSeconds(20);
             DateTime shown = DateTime.MaxValue;

@@ -42,7 +42,7 @@ namespace Tests.CatDataCollector
             {
                 // Loading the form fills and binds the grid, as the program does on start.
                 form.Show();
-                DataGridView grid = (DataGridView)Private(form, "dataGrid");
+                DataGridView grid = (DataGridView)TestEnvironment.Field("dataGrid").GetValue(form);
                 // Two rows of the first unit, with a row between them, and one of the second.
                 grid.ClearSelection();
                 grid.Rows[0].Selected = true;
@@ -61,7 +61,7 @@ namespace Tests.CatDataCollector
 
                 Assert.Equal(0, rowsChangedElsewhere);
                 Assert.Same(Table.Instance.mDataTable, grid.DataSource);
-                Assert.False(((Form)Private(form, "waitForm")).Visible);
+                Assert.False(((Form)TestEnvironment.Field("waitForm").GetValue(form)).Visible);
             }
 
             Assert.Equal(new[] { "R-1", "", "R-1" }, Descriptions("12-345678"));
@@ -84,11 +84,6 @@ namespace Tests.CatDataCollector
             data.UpdateLogReference(new List<Tuple<Date, string>> { Tuple.Create(new Date(2, 3, 2026), "10:00:00") }, "R", "P", "F");
 
             Assert.Equal(new[] { "", "R", "" }, data.UnitLoggingData.Select(record => record.UserData.Description));
-        }
-
-        private static object Private(CatDataForm form, string name)
-        {
-            return typeof(CatDataForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
         }
 
         private static List<UnitLoggingData> Read(string serialNumber)

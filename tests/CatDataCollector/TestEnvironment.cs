@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using CatCommon.CatLoggingData;
 using CatCommon.CommonData;
 using Microsoft.Win32;
@@ -58,6 +59,14 @@ namespace Tests.CatDataCollector
             record.GpsData.Longitude = -0.12;
             record.GpsData.Altitude = 12;
             return record;
+        }
+
+        /// <summary>
+        /// The main window's private field of the name, as the tests reach its controls and state.
+        /// </summary>
+        public static FieldInfo Field(string name)
+        {
+            return typeof(global::CatDataCollector.CatDataForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
         }
 
         /// <summary>
