@@ -222,9 +222,9 @@ namespace CatDataCollector
 
                 saveFileDialog.InitialDirectory = dataFolder;
                 saveFileDialog.OverwritePrompt = true;
-                // The name is an eight-digit date, a space and six time digits. Invariant culture
-                // keeps the digits and separators the same on every locale.
-                saveFileDialog.FileName = DateTime.Now.ToString("yyyyMMdd hhmmss", System.Globalization.CultureInfo.InvariantCulture);
+                // The name is an eight-digit date, a space and six time digits (24-hour clock).
+                // Invariant culture keeps the digits and separators the same on every locale.
+                saveFileDialog.FileName = DateTime.Now.ToString("yyyyMMdd HHmmss", System.Globalization.CultureInfo.InvariantCulture);
                 saveFileDialog.Filter = ("CSV file (*.csv)|*.csv|Excel file (*.xls)|*.xls");
                 DialogResult res = saveFileDialog.ShowDialog();
                 if (res == DialogResult.OK)
@@ -250,14 +250,14 @@ namespace CatDataCollector
 
                 saveFileDialog.InitialDirectory = dataFolder;
                 saveFileDialog.OverwritePrompt = true;
-                saveFileDialog.FileName = DateTime.Now.ToString("yyyyMMdd hhmmss", System.Globalization.CultureInfo.InvariantCulture);
+                saveFileDialog.FileName = DateTime.Now.ToString("yyyyMMdd HHmmss", System.Globalization.CultureInfo.InvariantCulture);
                 if (dataGrid.RowCount > 65535)
                 {
                     saveFileDialog.Filter = ("CSV file (*.csv)|*.csv");
                 }
                 else
                 {
-                    saveFileDialog.Filter = ("CSV file (*.csv)|*.csv");
+                    saveFileDialog.Filter = ("CSV file (*.csv)|*.csv|Excel file (*.xls)|*.xls");
                 }
                 DialogResult res = saveFileDialog.ShowDialog();
                 if (res == DialogResult.OK)
@@ -284,7 +284,7 @@ namespace CatDataCollector
                 SaveFileDialog dlg = new SaveFileDialog();
                 dlg.InitialDirectory = dataFolder;
                 dlg.OverwritePrompt = true;
-                dlg.FileName = DateTime.Now.ToString("yyyyMMdd hhmmss", System.Globalization.CultureInfo.InvariantCulture);
+                dlg.FileName = DateTime.Now.ToString("yyyyMMdd HHmmss", System.Globalization.CultureInfo.InvariantCulture);
                 // Output sends every extension other than .csv, .xls and .xlsx to ExportKmlFile,
                 // so .html files go there.
                 dlg.Filter = ("HTML file (*.html)|*.html");

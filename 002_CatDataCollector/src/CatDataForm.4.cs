@@ -28,9 +28,10 @@ namespace CatDataCollector
         /// <param name="e">Event argument. Specifies file name for output.</param>
         private void ExportCsv(Object sender, CatDataEvent.CatDataEvent.OutputEventArgs e)
         {
+            StreamWriter sw = null;
             try
             {
-                StreamWriter sw = new StreamWriter(e.mszFile, false, System.Text.Encoding.Default);
+                sw = new StreamWriter(e.mszFile, false, System.Text.Encoding.Default);
 
                 // The list separator of the current culture is passed into the first line so that
                 // the configuration line matches the separator used by the rows below.
@@ -75,8 +76,8 @@ namespace CatDataCollector
                             {
                                 if(this.dataGrid.Columns[j].Visible)
                                 {
-                                    // A cell with no value throws here and stops the export,
-                                    // leaving the file partly written.
+                                    // The grid is bound to the data table, so an empty cell holds
+                                    // DBNull, whose text is empty.
                                     string str = this.dataGrid.Rows[index].Cells[j].Value.ToString();
 
                                     if (string.Compare(this.dataGrid.Columns[j].HeaderText, this.ColumnLabel, true) == 0)
@@ -112,13 +113,18 @@ namespace CatDataCollector
                 info = string.Format(CommonData.mszRowLineNo, total, total);
                 this.waitForm.SetText(info);
 
-                // On an exception the writer is not closed here, so the file can stay open until
-                // the writer is collected.
                 sw.Close();
             }
             catch(Exception ex)
             {
                 ExceptionLog.Instance.Write("CatDataForm:SaveCSVData", ex);
+                // The partly written file is closed, and the failure goes on to the caller, so that
+                // the Excel export does not convert it.
+                if (sw != null)
+                {
+                    sw.Close();
+                }
+                throw;
             }
         }
 
@@ -161,9 +167,10 @@ namespace CatDataCollector
         /// <param name="e">Event argument. Specifies file name for output.</param>
         private void ExportKmlFile(Object sender, CatDataEvent.CatDataEvent.OutputEventArgs e)
         {
+            XmlTextWriter   kmlout = null;
             try
             {
-                XmlTextWriter   kmlout = new XmlTextWriter(e.mszFile, System.Text.Encoding.UTF8);
+                kmlout = new XmlTextWriter(e.mszFile, System.Text.Encoding.UTF8);
 
                 string strPrecision = string.Empty;
                 bool bPrecision = CatRegistry.Instance.GetKmlFilterPrecision(ref strPrecision);
@@ -410,6 +417,10 @@ namespace CatDataCollector
             catch (Exception ex)
             {
                 ExceptionLog.Instance.Write("CatDataForm:SaveXmlData", ex);
+                if (kmlout != null)
+                {
+                    kmlout.Close();
+                }
             }
         }
 

@@ -366,6 +366,7 @@ namespace CatDataCollector
             {
                 KMLOptionsForm kmlOptionsForm = new KMLOptionsForm();
                 DialogResult result = kmlOptionsForm.ShowDialog();
+                kmlOptionsForm.Dispose();
             }
             catch (Exception ex)
             {

@@ -8,17 +8,21 @@ namespace CatDataCollector
     using CatDataCollector.OptionsForm;
     public partial class CatDataForm : System.Windows.Forms.Form
     {
-        private string BuildReportText(bool threadAbortException, string modulename, string collectionname, string exception, string stacktrace)
+        /// <summary>
+        /// Builds one data line of a placemark's description, "label: value unit": in extended
+        /// mode as a title line in the given colour (FormatDataLine), in plain mode as text alone.
+        /// </summary>
+        private string BuildReportText(bool isExtended, string strDataColumnColor, string label, string value, string unit)
         {
             try
             {
                 string reportText;
-                if (threadAbortException)
+                if (isExtended)
                 {
-                    reportText = string.Concat(new string[] { "<log source=\"", modulename, "\" category=\"", collectionname, "\" exceptiontype=\"", exception, stacktrace, "]]>", Environment.NewLine });
+                    reportText = FormatDataLine(isExtended, strDataColumnColor, string.Concat(label, ": ", value, unit));
                     return reportText;
                 }
-                reportText = string.Concat(collectionname, "\" category=\"", exception, stacktrace, Environment.NewLine);
+                reportText = string.Concat(label, ": ", value, unit, Environment.NewLine);
                 return reportText;
             }
             catch (Exception ex)

@@ -237,6 +237,39 @@ namespace Tests.CatDataCollector
         }
 
         [Fact]
+        public void SelectLinesToFileOffersExcelBelowTheRowLimit()
+        {
+            CatDataForm form = ShowRows(new[] { Record(0) }, 0);
+            SaveFileDialog dialog = (SaveFileDialog)TestEnvironment.Field("saveFileDialog").GetValue(form);
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                // The save dialog is answered with Cancel once it shows.
+                timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(open => open.Modal).ToList().ForEach(open => open.DialogResult = DialogResult.Cancel);
+                timer.Start();
+                ((ToolStripItem)TestEnvironment.Field("ExportSelectedMenuItem").GetValue(form)).PerformClick();
+            }
+            form.Dispose();
+            Assert.Equal("CSV file (*.csv)|*.csv|Excel file (*.xls)|*.xls", dialog.Filter);
+        }
+
+        [Fact]
+        public void KmlDescriptionShowsTheChosenDataInPlainAndExtendedFormat()
+        {
+            foreach (string format in new[] { "", Resource.GetResourceString(22058) })
+            {
+                CatDataForm form = ShowRows(new[] { Record(0) }, 0);
+                SaveKmlSettings("KmlDataDepth", "True", "KmlTagFormat", format);
+
+                XmlDocument kml = new XmlDocument();
+                kml.Load(Export(form, ".html"));
+
+                string description = Select(kml, "//k:Placemark/k:description")[0].InnerText;
+                Assert.Contains("#12220: " + 1.234.ToString("0.00") + "m", description);
+                Assert.Equal(format != "", description.Contains("#22283"));
+            }
+        }
+
+        [Fact]
         public void KmlFilterKeepsEverySampledDataLogWithEnoughSatellitesAndPrecision()
         {
             CatDataForm form = ShowRows(new[]
