@@ -9,20 +9,14 @@ namespace CatDataCollector
     public partial class CatDataForm : System.Windows.Forms.Form
     {
         /// <summary>
-        /// Builds one data line of a placemark's description, "label: value unit": in extended
-        /// mode as a title line in the given colour (FormatDataLine), in plain mode as text alone.
+        /// Builds one data line of a placemark's description, "label: value unit", as FormatDataLine
+        /// builds the title lines: in extended mode in the given colour, in plain mode as text alone.
         /// </summary>
         private string BuildReportText(bool isExtended, string strDataColumnColor, string label, string value, string unit)
         {
             try
             {
-                string reportText;
-                if (isExtended)
-                {
-                    reportText = FormatDataLine(isExtended, strDataColumnColor, string.Concat(label, ": ", value, unit));
-                    return reportText;
-                }
-                reportText = string.Concat(label, ": ", value, unit, Environment.NewLine);
+                string reportText = FormatDataLine(isExtended, strDataColumnColor, string.Concat(label, ": ", value, unit));
                 return reportText;
             }
             catch (Exception ex)
