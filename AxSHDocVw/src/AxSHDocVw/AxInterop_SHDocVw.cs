@@ -32,17 +32,17 @@ namespace AxSHDocVw
         public virtual void StatusTextChange(string text)
         {
             DWebBrowserEvents2_StatusTextChangeEvent e = new DWebBrowserEvents2_StatusTextChangeEvent(text);
-            this.parent.c11a595a976b42102de90f558d50dfaba(this.parent, e);
+            this.parent.RaiseOnStatusTextChange(this.parent, e);
         }
         public virtual void ProgressChange(int progress, int progressMax)
         {
             DWebBrowserEvents2_ProgressChangeEvent e = new DWebBrowserEvents2_ProgressChangeEvent(progress, progressMax);
-            this.parent.cc70713703aa1971f9ce4c00f9827ab34(this.parent, e);
+            this.parent.RaiseOnProgressChange(this.parent, e);
         }
         public virtual void CommandStateChange(int command, bool enable)
         {
             DWebBrowserEvents2_CommandStateChangeEvent e = new DWebBrowserEvents2_CommandStateChangeEvent(command, enable);
-            this.parent.c76e7d761081ddfff1d5662cff397dbcc(this.parent, e);
+            this.parent.RaiseOnCommandStateChange(this.parent, e);
         }
         /// <summary>
         /// Events that carry no data still pass a new EventArgs rather than null, so handlers can
@@ -51,22 +51,22 @@ namespace AxSHDocVw
         public virtual void DownloadBegin()
         {
             System.EventArgs e = new System.EventArgs();
-            this.parent.c36ae6e231153e9ae20a75ff7672d19e5(this.parent, e);
+            this.parent.RaiseOnDownloadBegin(this.parent, e);
         }
         public virtual void DownloadComplete()
         {
             System.EventArgs e = new System.EventArgs();
-            this.parent.c835d10f9a47c17aa37f76065bf5b39e8(this.parent, e);
+            this.parent.RaiseOnDownloadComplete(this.parent, e);
         }
         public virtual void TitleChange(string text)
         {
             DWebBrowserEvents2_TitleChangeEvent e = new DWebBrowserEvents2_TitleChangeEvent(text);
-            this.parent.c9848aaaee2a584511bbfd72bb4311cd9(this.parent, e);
+            this.parent.RaiseOnTitleChange(this.parent, e);
         }
         public virtual void PropertyChange(string szProperty)
         {
             DWebBrowserEvents2_PropertyChangeEvent e = new DWebBrowserEvents2_PropertyChangeEvent(szProperty);
-            this.parent.cb876f7a6015009b0a209d5bfc07975b6(this.parent, e);
+            this.parent.RaiseOnPropertyChange(this.parent, e);
         }
         /// <summary>
         /// The handler receives copies of every by-ref argument in the event object, so anything it
@@ -76,7 +76,7 @@ namespace AxSHDocVw
         public virtual void BeforeNavigate2(object pDisp, ref object uRL, ref object flags, ref object targetFrameName, ref object postData, ref object headers, ref bool cancel)
         {
             DWebBrowserEvents2_BeforeNavigate2Event e = new DWebBrowserEvents2_BeforeNavigate2Event(pDisp, uRL, flags, targetFrameName, postData, headers, cancel);
-            this.parent.cdfef76b01f98670a58f254441934733a(this.parent, e);
+            this.parent.RaiseOnBeforeNavigate2(this.parent, e);
             // The write-backs run only after the handler returns. If the handler throws, none of
             // them run and the browser keeps the values it passed in, including the original
             // cancel flag.
@@ -94,7 +94,7 @@ namespace AxSHDocVw
             // The handler may supply its own window object through ppDisp. It is copied back so
             // the browser uses that object for the new window instead of creating one.
             DWebBrowserEvents2_NewWindow2Event e = new DWebBrowserEvents2_NewWindow2Event(ppDisp, cancel);
-            this.parent.c59289afbc2e0327084b07eee3fe7b8db(this.parent, e);
+            this.parent.RaiseOnNewWindow2(this.parent, e);
             ppDisp = e.ppDisp;
             cancel = e.cancel;
         }
@@ -105,7 +105,7 @@ namespace AxSHDocVw
         public virtual void NavigateComplete2(object pDisp, ref object uRL)
         {
             DWebBrowserEvents2_NavigateComplete2Event e = new DWebBrowserEvents2_NavigateComplete2Event(pDisp, uRL);
-            this.parent.c99a60f10587c9752731c6cb99b453660(this.parent, e);
+            this.parent.RaiseOnNavigateComplete2(this.parent, e);
             uRL = e.uRL;
         }
         /// <summary>
@@ -114,7 +114,7 @@ namespace AxSHDocVw
         public virtual void DocumentComplete(object pDisp, ref object uRL)
         {
             DWebBrowserEvents2_DocumentCompleteEvent e = new DWebBrowserEvents2_DocumentCompleteEvent(pDisp, uRL);
-            this.parent.cdccd8847ea6fa215e1fec28eb0fe547a(this.parent, e);
+            this.parent.RaiseOnDocumentComplete(this.parent, e);
             uRL = e.uRL;
         }
         /// <summary>
@@ -123,62 +123,62 @@ namespace AxSHDocVw
         public virtual void OnQuit()
         {
             System.EventArgs e = new System.EventArgs();
-            this.parent.c12e8e12cd7ce90d71582a28f243d93cd(this.parent, e);
+            this.parent.RaiseOnOnQuit(this.parent, e);
         }
         public virtual void OnVisible(bool visible)
         {
             DWebBrowserEvents2_OnVisibleEvent e = new DWebBrowserEvents2_OnVisibleEvent(visible);
-            this.parent.c7d6ae04cb949ef7ce11c3e9239e07883(this.parent, e);
+            this.parent.RaiseOnOnVisible(this.parent, e);
         }
         public virtual void OnToolBar(bool toolBar)
         {
             DWebBrowserEvents2_OnToolBarEvent e = new DWebBrowserEvents2_OnToolBarEvent(toolBar);
-            this.parent.c2e17b1868f61a26f12c7ce785254a73e(this.parent, e);
+            this.parent.RaiseOnOnToolBar(this.parent, e);
         }
         public virtual void OnMenuBar(bool menuBar)
         {
             DWebBrowserEvents2_OnMenuBarEvent e = new DWebBrowserEvents2_OnMenuBarEvent(menuBar);
-            this.parent.cb9049eca16b58b034134f39672fd38d6(this.parent, e);
+            this.parent.RaiseOnOnMenuBar(this.parent, e);
         }
         public virtual void OnStatusBar(bool statusBar)
         {
             DWebBrowserEvents2_OnStatusBarEvent e = new DWebBrowserEvents2_OnStatusBarEvent(statusBar);
-            this.parent.c6fedf06276af8e3a0692263a2afe37f1(this.parent, e);
+            this.parent.RaiseOnOnStatusBar(this.parent, e);
         }
         public virtual void OnFullScreen(bool fullScreen)
         {
             DWebBrowserEvents2_OnFullScreenEvent e = new DWebBrowserEvents2_OnFullScreenEvent(fullScreen);
-            this.parent.c5c7d725b735c3f5f5af6a79a41b02a97(this.parent, e);
+            this.parent.RaiseOnOnFullScreen(this.parent, e);
         }
         public virtual void OnTheaterMode(bool theaterMode)
         {
             DWebBrowserEvents2_OnTheaterModeEvent e = new DWebBrowserEvents2_OnTheaterModeEvent(theaterMode);
-            this.parent.cec0be9f6d0c6edbe26f7a47334d515df(this.parent, e);
+            this.parent.RaiseOnOnTheaterMode(this.parent, e);
         }
         public virtual void WindowSetResizable(bool resizable)
         {
             DWebBrowserEvents2_WindowSetResizableEvent e = new DWebBrowserEvents2_WindowSetResizableEvent(resizable);
-            this.parent.c2c76702fc22eecda5e09210f47ffa479(this.parent, e);
+            this.parent.RaiseOnWindowSetResizable(this.parent, e);
         }
         public virtual void WindowSetLeft(int left)
         {
             DWebBrowserEvents2_WindowSetLeftEvent e = new DWebBrowserEvents2_WindowSetLeftEvent(left);
-            this.parent.c36acf490ef3f72f3550f341d952c9b19(this.parent, e);
+            this.parent.RaiseOnWindowSetLeft(this.parent, e);
         }
         public virtual void WindowSetTop(int top)
         {
             DWebBrowserEvents2_WindowSetTopEvent e = new DWebBrowserEvents2_WindowSetTopEvent(top);
-            this.parent.c009e3ea8f52851dbf44063c571a4ce18(this.parent, e);
+            this.parent.RaiseOnWindowSetTop(this.parent, e);
         }
         public virtual void WindowSetWidth(int width)
         {
             DWebBrowserEvents2_WindowSetWidthEvent e = new DWebBrowserEvents2_WindowSetWidthEvent(width);
-            this.parent.c9a5a840000a10a6055b76a9b1b0ab5eb(this.parent, e);
+            this.parent.RaiseOnWindowSetWidth(this.parent, e);
         }
         public virtual void WindowSetHeight(int height)
         {
             DWebBrowserEvents2_WindowSetHeightEvent e = new DWebBrowserEvents2_WindowSetHeightEvent(height);
-            this.parent.c263bc1458bbc9601f1096cc7cef7fb51(this.parent, e);
+            this.parent.RaiseOnWindowSetHeight(this.parent, e);
         }
         /// <summary>
         /// isChildWindow is input only. Only the handler's cancel decision returns to the browser.
@@ -186,7 +186,7 @@ namespace AxSHDocVw
         public virtual void WindowClosing(bool isChildWindow, ref bool cancel)
         {
             DWebBrowserEvents2_WindowClosingEvent e = new DWebBrowserEvents2_WindowClosingEvent(isChildWindow, cancel);
-            this.parent.c4d4f90df05b95cca1cc981ae5a4113fc(this.parent, e);
+            this.parent.RaiseOnWindowClosing(this.parent, e);
             cancel = e.cancel;
         }
         /// <summary>
@@ -197,14 +197,14 @@ namespace AxSHDocVw
         public virtual void ClientToHostWindow(ref int cX, ref int cY)
         {
             DWebBrowserEvents2_ClientToHostWindowEvent e = new DWebBrowserEvents2_ClientToHostWindowEvent(cX, cY);
-            this.parent.c8e6e99c1dfa0cd8e13b65c61ffe8468f(this.parent, e);
+            this.parent.RaiseOnClientToHostWindow(this.parent, e);
             cX = e.cX;
             cY = e.cY;
         }
         public virtual void SetSecureLockIcon(int secureLockIcon)
         {
             DWebBrowserEvents2_SetSecureLockIconEvent e = new DWebBrowserEvents2_SetSecureLockIconEvent(secureLockIcon);
-            this.parent.c5f32336b2f180f54a103798ec967c32a(this.parent, e);
+            this.parent.RaiseOnSetSecureLockIcon(this.parent, e);
         }
         /// <summary>
         /// Only the cancel flag is returned. activeDocument is input only.
@@ -212,7 +212,7 @@ namespace AxSHDocVw
         public virtual void FileDownload(bool activeDocument, ref bool cancel)
         {
             DWebBrowserEvents2_FileDownloadEvent e = new DWebBrowserEvents2_FileDownloadEvent(activeDocument, cancel);
-            this.parent.cfc97f5b28f5ffdc17b18b4cb6048708a(this.parent, e);
+            this.parent.RaiseOnFileDownload(this.parent, e);
             cancel = e.cancel;
         }
         /// <summary>
@@ -222,7 +222,7 @@ namespace AxSHDocVw
         public virtual void NavigateError(object pDisp, ref object uRL, ref object frame, ref object statusCode, ref bool cancel)
         {
             DWebBrowserEvents2_NavigateErrorEvent e = new DWebBrowserEvents2_NavigateErrorEvent(pDisp, uRL, frame, statusCode, cancel);
-            this.parent.cc07e3ba8e6ffb4ee4860da40ceb0603f(this.parent, e);
+            this.parent.RaiseOnNavigateError(this.parent, e);
             uRL = e.uRL;
             frame = e.frame;
             statusCode = e.statusCode;
@@ -231,12 +231,12 @@ namespace AxSHDocVw
         public virtual void PrintTemplateInstantiation(object pDisp)
         {
             DWebBrowserEvents2_PrintTemplateInstantiationEvent e = new DWebBrowserEvents2_PrintTemplateInstantiationEvent(pDisp);
-            this.parent.c498c936b7b403e5c556d3c3186f20dce(this.parent, e);
+            this.parent.RaiseOnPrintTemplateInstantiation(this.parent, e);
         }
         public virtual void PrintTemplateTeardown(object pDisp)
         {
             DWebBrowserEvents2_PrintTemplateTeardownEvent e = new DWebBrowserEvents2_PrintTemplateTeardownEvent(pDisp);
-            this.parent.c71ea1cd1759f76e8baad360b52a76bc4(this.parent, e);
+            this.parent.RaiseOnPrintTemplateTeardown(this.parent, e);
         }
         /// <summary>
         /// The page number and done flag are by-ref, so the handler's values for both are returned
@@ -245,14 +245,14 @@ namespace AxSHDocVw
         public virtual void UpdatePageStatus(object pDisp, ref object nPage, ref object fDone)
         {
             DWebBrowserEvents2_UpdatePageStatusEvent e = new DWebBrowserEvents2_UpdatePageStatusEvent(pDisp, nPage, fDone);
-            this.parent.ce0a03332b868b7f0e406c12c98958efc(this.parent, e);
+            this.parent.RaiseOnUpdatePageStatus(this.parent, e);
             nPage = e.nPage;
             fDone = e.fDone;
         }
         public virtual void PrivacyImpactedStateChange(bool bImpacted)
         {
             DWebBrowserEvents2_PrivacyImpactedStateChangeEvent e = new DWebBrowserEvents2_PrivacyImpactedStateChangeEvent(bImpacted);
-            this.parent.c37419d68292cdb30af29fc5ed6e40c3b(this.parent, e);
+            this.parent.RaiseOnPrivacyImpactedStateChange(this.parent, e);
         }
         /// <summary>
         /// Only ppDisp and cancel are by-ref here, so only they are copied back. The flags and the
@@ -261,19 +261,19 @@ namespace AxSHDocVw
         public virtual void NewWindow3(ref object ppDisp, ref bool cancel, uint dwFlags, string bstrUrlContext, string bstrUrl)
         {
             DWebBrowserEvents2_NewWindow3Event e = new DWebBrowserEvents2_NewWindow3Event(ppDisp, cancel, dwFlags, bstrUrlContext, bstrUrl);
-            this.parent.c8ca508bc60ed947470c2d948ab7905c7(this.parent, e);
+            this.parent.RaiseOnNewWindow3(this.parent, e);
             ppDisp = e.ppDisp;
             cancel = e.cancel;
         }
         public virtual void SetPhishingFilterStatus(int phishingFilterStatus)
         {
             DWebBrowserEvents2_SetPhishingFilterStatusEvent e = new DWebBrowserEvents2_SetPhishingFilterStatusEvent(phishingFilterStatus);
-            this.parent.c7db262d2ba051ad7c59ed8b4a225a99a(this.parent, e);
+            this.parent.RaiseOnSetPhishingFilterStatus(this.parent, e);
         }
         public virtual void WindowStateChanged(uint dwWindowStateFlags, uint dwValidFlagsMask)
         {
             DWebBrowserEvents2_WindowStateChangedEvent e = new DWebBrowserEvents2_WindowStateChangedEvent(dwWindowStateFlags, dwValidFlagsMask);
-            this.parent.ca3028b369ab6afa8aa9ec194e8954d6d(this.parent, e);
+            this.parent.RaiseOnWindowStateChanged(this.parent, e);
         }
         /// <summary>
         /// pWB2 and the cause flag are input only. The handler's cancel value is returned.
@@ -281,7 +281,7 @@ namespace AxSHDocVw
         public virtual void NewProcess(int lCauseFlag, object pWB2, ref bool cancel)
         {
             DWebBrowserEvents2_NewProcessEvent e = new DWebBrowserEvents2_NewProcessEvent(lCauseFlag, pWB2, cancel);
-            this.parent.c629b97ab8b8b08b919d2197459f268e6(this.parent, e);
+            this.parent.RaiseOnNewProcess(this.parent, e);
             cancel = e.cancel;
         }
         /// <summary>
@@ -290,7 +290,7 @@ namespace AxSHDocVw
         public virtual void ThirdPartyUrlBlocked(ref object uRL, uint dwCount)
         {
             DWebBrowserEvents2_ThirdPartyUrlBlockedEvent e = new DWebBrowserEvents2_ThirdPartyUrlBlockedEvent(uRL, dwCount);
-            this.parent.c930f6724bfcddb20be411e00887afc50(this.parent, e);
+            this.parent.RaiseOnThirdPartyUrlBlocked(this.parent, e);
             uRL = e.uRL;
         }
         /// <summary>
@@ -299,7 +299,7 @@ namespace AxSHDocVw
         public virtual void RedirectXDomainBlocked(object pDisp, ref object startURL, ref object redirectURL, ref object frame, ref object statusCode)
         {
             DWebBrowserEvents2_RedirectXDomainBlockedEvent e = new DWebBrowserEvents2_RedirectXDomainBlockedEvent(pDisp, startURL, redirectURL, frame, statusCode);
-            this.parent.c9388e15c130f30ac2b164bc1ab61d3e3(this.parent, e);
+            this.parent.RaiseOnRedirectXDomainBlocked(this.parent, e);
             startURL = e.startURL;
             redirectURL = e.redirectURL;
             frame = e.frame;
@@ -308,17 +308,17 @@ namespace AxSHDocVw
         public virtual void BeforeScriptExecute(object pDispWindow)
         {
             DWebBrowserEvents2_BeforeScriptExecuteEvent e = new DWebBrowserEvents2_BeforeScriptExecuteEvent(pDispWindow);
-            this.parent.ca5925121a566981b1e4fe243ff860c89(this.parent, e);
+            this.parent.RaiseOnBeforeScriptExecute(this.parent, e);
         }
         public virtual void WebWorkerStarted(uint dwUniqueID, string bstrWorkerLabel)
         {
             DWebBrowserEvents2_WebWorkerStartedEvent e = new DWebBrowserEvents2_WebWorkerStartedEvent(dwUniqueID, bstrWorkerLabel);
-            this.parent.c1b234f3df75bc8b02469bb23183b9518(this.parent, e);
+            this.parent.RaiseOnWebWorkerStarted(this.parent, e);
         }
         public virtual void WebWorkerFinsihed(uint dwUniqueID)
         {
             DWebBrowserEvents2_WebWorkerFinsihedEvent e = new DWebBrowserEvents2_WebWorkerFinsihedEvent(dwUniqueID);
-            this.parent.cfc5168afe07a4e3b2574ddf428a6c739(this.parent, e);
+            this.parent.RaiseOnWebWorkerFinsihed(this.parent, e);
         }
     }
 }
