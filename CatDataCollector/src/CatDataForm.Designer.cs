@@ -1,66 +1,351 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using System.IO;
+using CatCommon;
+using CatCommon.ExceptionLog;
+using CatCommon.LanguageData;
+
 namespace CatDataCollector
 {
-    using System;
-    using System.Windows.Forms;
-    using CatCommon.ExceptionLog;
-    using CatDataCollector.FieldChooserForm;
-    using CatDataCollector.DataFilterForm;
-    using CatDataCollector.OptionsForm;
-    public partial class CatDataForm : System.Windows.Forms.Form
+    public partial class CatDataForm : Form
     {
+ 
+
+
+        ///<summary>
+        ///?Required method for Designer support - do not modify
+        //the contents of this method with the code editor.
+        ///</summary>
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CatDataForm));
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
+            this.mainToolStrip = new System.Windows.Forms.ToolStrip();
+            this.ReferenceDropDown = new System.Windows.Forms.ToolStripDropDownButton();
+            this.ReloadButton = new System.Windows.Forms.ToolStripButton();
+            this.SaveButton = new System.Windows.Forms.ToolStripButton();
+            this.FirstSeparator = new System.Windows.Forms.ToolStripSeparator();
+            this.CloseButton = new System.Windows.Forms.ToolStripButton();
+            this.KmlButton = new System.Windows.Forms.ToolStripButton();
+            this.SecondSeparator = new System.Windows.Forms.ToolStripSeparator();
+            this.ExportDropDown = new System.Windows.Forms.ToolStripDropDownButton();
+            this.ExportCsvMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.ExportSelectedMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.ExportSeparator = new System.Windows.Forms.ToolStripSeparator();
+            this.ExportExcelMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.dataGrid = new System.Windows.Forms.DataGridView();
+            this.StatusBar = new System.Windows.Forms.StatusStrip();
+            this.statusLabel = new System.Windows.Forms.ToolStripStatusLabel();
+            this.saveFileDialog = new System.Windows.Forms.SaveFileDialog();
+            this.mainToolStrip.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGrid)).BeginInit();
+            this.StatusBar.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // mainToolStrip
+            // 
+            this.mainToolStrip.AccessibleRole = System.Windows.Forms.AccessibleRole.TitleBar;
+            this.mainToolStrip.BackColor = System.Drawing.SystemColors.Control;
+            this.mainToolStrip.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
+            this.mainToolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.ReferenceDropDown,
+            this.ReloadButton,
+            this.SaveButton,
+            this.FirstSeparator,
+            this.CloseButton,
+            this.KmlButton,
+            this.SecondSeparator,
+            this.ExportDropDown});
+            this.mainToolStrip.Location = new System.Drawing.Point(0, 0);
+            this.mainToolStrip.Name = "commandToolStrip";
+            this.mainToolStrip.Size = new System.Drawing.Size(707, 30);
+            this.mainToolStrip.TabIndex = 0;
+            this.mainToolStrip.Text = "commandToolStrip";
+            this.mainToolStrip.MouseEnter += new System.EventHandler(this.FocusOnShown);
+            // 
+            // ReferenceDropDown
+            // 
+            this.ReferenceDropDown.Image = ((System.Drawing.Image)(global::GeneratedHelpers.EmbeddedType.Reference));
+            this.ReferenceDropDown.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.ReferenceDropDown.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.ReferenceDropDown.Name = "tileToolStripDropDownButton";
+            this.ReferenceDropDown.Size = new System.Drawing.Size(95, 27);
+            this.ReferenceDropDown.Text = "List Select";
+            this.ReferenceDropDown.DropDownOpening += new System.EventHandler(this.ShowSelectedReference);
+            this.ReferenceDropDown.DropDownOpened += new System.EventHandler(this.FocusReferenceControl);
+            // 
+            // ReloadButton
+            // 
+            this.ReloadButton.Image = ((System.Drawing.Image)(resources.GetObject("openToolStripButton.Image")));
+            this.ReloadButton.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.ReloadButton.Name = "openToolStripButton";
+            this.ReloadButton.Size = new System.Drawing.Size(99, 27);
+            this.ReloadButton.Text = "Open File";
+            this.ReloadButton.ToolTipText = "Open Excel File";
+            this.ReloadButton.Click += new System.EventHandler(this.OpenFieldChooser);
+            // 
+            // SaveButton
+            // 
+            this.SaveButton.Image = ((System.Drawing.Image)(resources.GetObject("refreshToolStripButton.Image")));
+            this.SaveButton.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.SaveButton.Name = "refreshToolStripButton";
+            this.SaveButton.Size = new System.Drawing.Size(53, 27);
+            this.SaveButton.Text = "View";
+            this.SaveButton.Click += new System.EventHandler(this.OpenDataFilter);
+            // 
+            // FirstSeparator
+            // 
+            this.FirstSeparator.Name = "toolStripSeparator5";
+            this.FirstSeparator.Size = new System.Drawing.Size(6, 30);
+            // 
+            // CloseButton
+            // 
+            this.CloseButton.Image = ((System.Drawing.Image)(resources.GetObject("importToolStripButton.Image")));
+            this.CloseButton.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.CloseButton.Name = "importToolStripButton";
+            this.CloseButton.Size = new System.Drawing.Size(88, 27);
+            this.CloseButton.Text = "DB Update";
+            this.CloseButton.Click += new System.EventHandler(this.OpenOptions);
+            // 
+            // KmlButton
+            // 
+            this.KmlButton.Image = ((System.Drawing.Image)(global::GeneratedHelpers.EmbeddedType.KML));
+            this.KmlButton.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.KmlButton.Name = "exportKMLToolStripButton";
+            this.KmlButton.Size = new System.Drawing.Size(96, 27);
+            this.KmlButton.Text = "KML Export";
+            this.KmlButton.Click += new System.EventHandler(this.ShowKmlOptions);
+            // 
+            // SecondSeparator
+            // 
+            this.SecondSeparator.Name = "toolStripSeparator2";
+            this.SecondSeparator.Size = new System.Drawing.Size(6, 30);
+            // 
+            // ExportDropDown
+            // 
+            this.ExportDropDown.AutoToolTip = false;
+            this.ExportDropDown.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.ExportCsvMenuItem,
+            this.ExportSelectedMenuItem,
+            this.ExportSeparator,
+            this.ExportExcelMenuItem});
+            this.ExportDropDown.Image = ((System.Drawing.Image)(global::GeneratedHelpers.EmbeddedType.ExportCSV));
+            this.ExportDropDown.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.ExportDropDown.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.ExportDropDown.Name = "exportToolStripDropDownButton";
+            this.ExportDropDown.Size = new System.Drawing.Size(69, 27);
+            this.ExportDropDown.Text = "Export";
+            // 
+            // ExportCsvMenuItem
+            // 
+            this.ExportCsvMenuItem.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.ExportCsvMenuItem.Name = "allCellToolStripMenuItem";
+            this.ExportCsvMenuItem.Size = new System.Drawing.Size(152, 22);
+            this.ExportCsvMenuItem.Text = "All Cell to File";
+            this.ExportCsvMenuItem.Click += new System.EventHandler(this.ShowExportDialog);
+            // 
+            // ExportSelectedMenuItem
+            // 
+            this.ExportSelectedMenuItem.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.ExportSelectedMenuItem.Name = "selectLittasToolStripMenuItem";
+            this.ExportSelectedMenuItem.Size = new System.Drawing.Size(152, 22);
+            this.ExportSelectedMenuItem.Text = "Select Lines to File";
+            this.ExportSelectedMenuItem.Click += new System.EventHandler(this.ShowExportDialogWithLimit);
+            // 
+            // ExportSeparator
+            // 
+            this.ExportSeparator.Name = "toolStripSeparator4";
+            this.ExportSeparator.Size = new System.Drawing.Size(149, 6);
+            // 
+            // ExportExcelMenuItem
+            // 
+            this.ExportExcelMenuItem.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.ExportExcelMenuItem.Name = "exportViewToolStripMenuItem";
+            this.ExportExcelMenuItem.Size = new System.Drawing.Size(152, 22);
+            this.ExportExcelMenuItem.Text = "View to File";
+            this.ExportExcelMenuItem.Click += new System.EventHandler(this.ShowExportDialogNew);
+            // 
+            // dataGrid
+            // 
+            this.dataGrid.AllowUserToAddRows = false;
+            this.dataGrid.AllowUserToDeleteRows = false;
+            this.dataGrid.AllowUserToResizeRows = false;
+            this.dataGrid.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            | System.Windows.Forms.AnchorStyles.Left) 
+            | System.Windows.Forms.AnchorStyles.Right)));
+            this.dataGrid.BackgroundColor = System.Drawing.Color.White;
+            this.dataGrid.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.dataGrid.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.dataGrid.GridColor = System.Drawing.SystemColors.ControlLight;
+            this.dataGrid.Location = new System.Drawing.Point(0, 28);
+            this.dataGrid.Name = "dataGridView";
+            this.dataGrid.ReadOnly = true;
+            dataGridViewCellStyle1.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
+            dataGridViewCellStyle1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(152)))), ((int)(((byte)(180)))), ((int)(((byte)(194)))));
+            dataGridViewCellStyle1.Font = new System.Drawing.Font("MS UI Gothic", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            dataGridViewCellStyle1.ForeColor = System.Drawing.SystemColors.WindowText;
+            dataGridViewCellStyle1.SelectionBackColor = System.Drawing.SystemColors.Highlight;
+            dataGridViewCellStyle1.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
+            dataGridViewCellStyle1.WrapMode = System.Windows.Forms.DataGridViewTriState.True;
+            this.dataGrid.RowHeadersDefaultCellStyle = dataGridViewCellStyle1;
+            dataGridViewCellStyle2.BackColor = System.Drawing.Color.White;
+            this.dataGrid.RowsDefaultCellStyle = dataGridViewCellStyle2;
+            this.dataGrid.RowTemplate.Resizable = System.Windows.Forms.DataGridViewTriState.False;
+            this.dataGrid.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.dataGrid.Size = new System.Drawing.Size(707, 381);
+            this.dataGrid.TabIndex = 1;
+            this.dataGrid.SelectionChanged += new System.EventHandler(this.UpdateDropDownText);
+            // 
+            // StatusBar
+            // 
+            this.StatusBar.BackColor = System.Drawing.SystemColors.Control;
+            this.StatusBar.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.statusLabel});
+            this.StatusBar.Location = new System.Drawing.Point(0, 414);
+            this.StatusBar.Name = "statusStrip";
+            this.StatusBar.Size = new System.Drawing.Size(707, 22);
+            this.StatusBar.TabIndex = 2;
+            this.StatusBar.Text = "statusStrip1";
+            // 
+            // statusLabel
+            // 
+            this.statusLabel.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(63)))), ((int)(((byte)(156)))), ((int)(((byte)(53)))));
+            this.statusLabel.LinkColor = System.Drawing.Color.FromArgb(((int)(((byte)(63)))), ((int)(((byte)(156)))), ((int)(((byte)(53)))));
+            this.statusLabel.Name = "toolStripStatusLbl";
+            this.statusLabel.Size = new System.Drawing.Size(16, 17);
+            this.statusLabel.Text = "--";
+            // 
+            // saveFileDialog
+            // 
+            this.saveFileDialog.DefaultExt = "xls";
+            // 
+            // CatDataForm
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(707, 436);
+            this.Controls.Add(this.StatusBar);
+            this.Controls.Add(this.dataGrid);
+            this.Controls.Add(this.mainToolStrip);
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.KeyPreview = true;
+            this.Name = "CatDataForm";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            this.Tag = "CCO_002_0000_LitLineDataEditForm";
+            this.Text = "Data - DataにCELL All";
+            this.Load += new System.EventHandler(this.HandleFormLoad);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnHelpKeyDown);
+            this.MouseEnter += new System.EventHandler(this.FocusOnActivated);
+            this.mainToolStrip.ResumeLayout(false);
+            this.mainToolStrip.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGrid)).EndInit();
+            this.StatusBar.ResumeLayout(false);
+            this.StatusBar.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #region Eventハンドラ
+
+
         /// <summary>
-        /// Builds one data line of a placemark's description, "label: value unit", as FormatDataLine
-        /// builds the title lines: in extended mode in the given colour, in plain mode as text alone.
+        /// CatDataMainロード
         /// </summary>
-        private string BuildReportText(bool isExtended, string strDataColumnColor, string label, string value, string unit)
+        /// <param name="sender">sender</param>
+        /// <param name="e">EventArgs</param>
+        private void HandleFormLoad(object sender, EventArgs e)
         {
             try
             {
-                string reportText = FormatDataLine(isExtended, strDataColumnColor, string.Concat(label, ": ", value, unit));
-                return reportText;
-            }
-            catch (Exception ex)
-            {
-                CatCommon.ExceptionLog.ExceptionLog.Instance.Write("Error in method CreateExceptionString", ex);
-            }
-            return string.Empty;
-        }
+                // Application.Exit only requests shutdown and then returns, so StartPopulate and
+                // the caption update below still run during this load.
+                if( exitOnLoad )
+                {
+                    Application.Exit();
+                }
+                // StartPopulate runs before the captions are applied. If it throws, the catch
+                // skips ApplyLanguageText and the designer captions stay on screen.
+                StartPopulate();
 
-        private void OpenFieldChooser(object sender, EventArgs e)
-        {
-            try
-            {
-                fieldChooserForm.Populate();
-                DialogResult fieldChooserFormResult = this.fieldChooserForm.ShowDialog();
+                ApplyLanguageText(this, new EventArgs());
             }
             catch (Exception ex)
             {
-                CatCommon.ExceptionLog.ExceptionLog.Instance.Write("Error to the Data Collector interface.\r\nPlease contact the Computer Services Department.", ex);
+                // Load failures are logged under "CatDataMain_Load", not under this method's name.
+                CatCommon.ExceptionLog.ExceptionLog.Instance.Write("CatDataMain_Load", ex);
             }
         }
 
-        private void OpenDataFilter(object sender, EventArgs e)
+        /// <summary>
+        /// 表示文言設定
+        /// </summary>
+        /// <param name="sender">sender</param>
+        /// <param name="e">EventArgs</param>
+        private void ApplyLanguageText(object sender, EventArgs e)
         {
+            // One try covers every caption. A failing lookup leaves that caption and all later
+            // ones at their designer text.
             try
             {
-                DialogResult dataFilterFormResult = this.dataFilterForm.ShowDialog();
+                // The key matches the form's Tag, and the second argument repeats the designer
+                // caption.
+                this.Text = LanguageData.Instance.GetTagFromName("CCO_002_0000_LitLineDataEditForm", "Data - DataにCELL All");
+                // "(Lit)" is appended after the lookup, so it shows even when the table supplies
+                // the text.
+                this.ReferenceDropDown.Text = LanguageData.Instance.GetTagFromName("CCO_003_0000_CatDataForm", "List Select") + "(Lit)";
+                this.ReferenceDropDown.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0001_CatDataForm_SelectListToolTip","選択可能一覧を表示します");
+                this.ReloadButton.Text = LanguageData.Instance.GetTagFromName("CCO_003_0002_CatDataForm", "Open File");
+                this.ReloadButton.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0003_CatDataForm_OpenFileToolTip","EXCELファイルを開きます");
+                this.SaveButton.Text = LanguageData.Instance.GetTagFromName("CCO_003_0004_CatDataForm", "View");
+                this.SaveButton.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0005_CatDataForm_ViewToolTip","一覧を再表示します");
+                this.CloseButton.Text = LanguageData.Instance.GetTagFromName("CCO_003_0006_CatDataForm", "DB Update");
+                this.CloseButton.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0007_CatDataForm_DBUpdateToolTip","選択している行をデータベースに登録します");
+                this.KmlButton.Text = LanguageData.Instance.GetTagFromName("CCO_003_0008_CatDataForm", "KML Export");
+                this.KmlButton.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0009_CatDataForm_KMLExportToolTip","KML形式にエクスポートします");
+                this.dataGrid.TopLeftHeaderCell.Value = LanguageData.Instance.GetTagFromName("CCO_501_0026_CommonSelContorol","Range select");
+                this.dataGrid.TopLeftHeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
+                // DataGridViewFont
+                this.dataGrid.TopLeftHeaderCell.Style.Font = new Font(this.dataGrid.Font, System.Drawing.FontStyle.Bold);
+
+                // As with the list button, "(Lit)" is added outside the language table.
+                this.ExportDropDown.Text = LanguageData.Instance.GetTagFromName("CCO_003_0010_CatDataForm", "Export") + "(Lit)";
+                // For the export menu items only the tooltips are localized. Their captions keep
+                // the designer text.
+                this.ExportCsvMenuItem.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0011_CatDataForm", "Export all data to file.");
+                this.ExportSelectedMenuItem.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0012_CatDataForm", "Export only lit name cells.");
+                this.ExportExcelMenuItem.ToolTipText = LanguageData.Instance.GetTagFromName("CISC_MC_00_033", "List refresh");
             }
             catch (Exception ex)
             {
-                CatCommon.ExceptionLog.ExceptionLog.Instance.Write("Error to the Data Collector interface.\r\nPlease contact the Computer Services Department.", ex);
+                // Errors here are logged under "CatDataMain_MouseEnter", which is the name to
+                // search for in the log.
+                CatCommon.ExceptionLog.ExceptionLog.Instance.Write("CatDataMain_MouseEnter", ex);
             }
         }
 
-        private void OpenOptions(object sender, EventArgs e)
+        /// <summary>
+        /// 再表示
+        /// </summary>
+        /// <param name="sender">sender</param>
+        /// <param name="e">EventArgs</param>
+        private void HandleReloadClick(object sender, EventArgs e)
         {
             try
             {
-                DialogResult optionsFormResult = this.optionsForm.ShowDialog();
+                // A failed reload is only logged, and the grid keeps whatever it showed before.
+                StartPopulate();
             }
             catch (Exception ex)
             {
-                CatCommon.ExceptionLog.ExceptionLog.Instance.Write("Error to the Data Collector interface.\r\nPlease contact the Computer Services Department.", ex);
+                CatCommon.ExceptionLog.ExceptionLog.Instance.Write("HandleReloadClick", ex);
             }
         }
+
+
+
+        #endregion
     }
 }
