@@ -80,7 +80,7 @@ namespace CatDataCollector
                                     // DBNull, whose text is empty.
                                     string str = this.dataGrid.Rows[index].Cells[j].Value.ToString();
 
-                                    if (string.Compare(this.dataGrid.Columns[j].HeaderText, this.ColumnLabel, true) == 0)
+                                    if (string.Compare(this.dataGrid.Columns[j].HeaderText, this.ColumnRtcDate, true) == 0)
                                     {
                                         Date        date       = new Date();
 
@@ -319,7 +319,7 @@ namespace CatDataCollector
                                     if (string.Compare(strLabelFormat, CommonData.mszCustomLabelData) == 0)
                                     {
                                         // Route label type for client request assigned.
-                                        kmlout.WriteElementString(KmlData.mszname, string.Concat(dr.Cells[this.ColumnLabel].Value, CommonData.mszSpace, dr.Cells[this.ColumnValue].Value));
+                                        kmlout.WriteElementString(KmlData.mszname, string.Concat(dr.Cells[this.ColumnRtcDate].Value, CommonData.mszSpace, dr.Cells[this.ColumnRtcTime].Value));
                                     }
                                     else
                                     {
@@ -330,8 +330,8 @@ namespace CatDataCollector
                                         iPosition++;
                                     }
 
-                                    kmlout.WriteElementString(KmlData.mszDate, dr.Cells[this.ColumnLabel].Value.ToString());
-                                    kmlout.WriteElementString(KmlData.mszTime, dr.Cells[this.ColumnValue].Value.ToString());
+                                    kmlout.WriteElementString(KmlData.mszDate, dr.Cells[this.ColumnRtcDate].Value.ToString());
+                                    kmlout.WriteElementString(KmlData.mszTime, dr.Cells[this.ColumnRtcTime].Value.ToString());
                                     kmlout.WriteElementString(KmlData.mszWayPoint, dr.Cells[this.satellitesColumnName].Value.ToString());
 
                                     // reduce dathasets, show specified model

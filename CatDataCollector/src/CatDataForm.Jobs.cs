@@ -229,9 +229,9 @@ namespace CatDataCollector
                 DialogResult res = saveFileDialog.ShowDialog();
                 if (res == DialogResult.OK)
                 {
-                    // StateText4 carries the chosen path. Output picks the exporter by its
+                    // exportFileName carries the chosen path. Output picks the exporter by its
                     // extension, and OpenExportedFile opens it.
-                    StateText4 = saveFileDialog.FileName;
+                    exportFileName = saveFileDialog.FileName;
                     StartExport();
                 }
             }
@@ -262,7 +262,7 @@ namespace CatDataCollector
                 DialogResult res = saveFileDialog.ShowDialog();
                 if (res == DialogResult.OK)
                 {
-                    StateText4 = saveFileDialog.FileName;
+                    exportFileName = saveFileDialog.FileName;
                     StartExport();
                 }
             }
@@ -291,7 +291,7 @@ namespace CatDataCollector
                 DialogResult res = dlg.ShowDialog();
                 if (res == DialogResult.OK)
                 {
-                    StateText4 = dlg.FileName;
+                    exportFileName = dlg.FileName;
                     StartExport();
                 }
             }
@@ -344,11 +344,11 @@ namespace CatDataCollector
 
                 // The file is opened only when an application is associated with it. Otherwise
                 // nothing opens and no message is shown.
-                string application = Utilities.FindExecutable(StateText4);
+                string application = Utilities.FindExecutable(exportFileName);
                 if (!string.IsNullOrEmpty(application))
                 {
                     // Passing a file path to Process.Start opens it through the shell association.
-                    System.Diagnostics.Process.Start(StateText4);
+                    System.Diagnostics.Process.Start(exportFileName);
                 }
             }
             catch (Exception ex)
@@ -358,7 +358,7 @@ namespace CatDataCollector
                 string title = LanguageData.Instance.GetTagFromName("Error", "Error");
 
                 string msg = LanguageData.Instance.GetTagFromName("Open", "Could not open the file because no application is configured to so:");
-                string str = msg + Environment.NewLine + StateText4;
+                string str = msg + Environment.NewLine + exportFileName;
                 DialogResult res = MessageBox.Show(str, title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
@@ -367,9 +367,9 @@ namespace CatDataCollector
         {
             try
             {
-                CatDataEvent.CatDataEvent.OutputEventArgs e = new CatDataEvent.CatDataEvent.OutputEventArgs(StateText4);
+                CatDataEvent.CatDataEvent.OutputEventArgs e = new CatDataEvent.CatDataEvent.OutputEventArgs(exportFileName);
 
-                string ext = System.IO.Path.GetExtension(StateText4);
+                string ext = System.IO.Path.GetExtension(exportFileName);
                 // string.Compare is case-sensitive here, so ".CSV" or ".XLS" falls through to
                 // ExportKmlFile.
                 if (string.Compare(ext, ".csv") == 0)
@@ -381,7 +381,7 @@ namespace CatDataCollector
                     ExportExcelFile(this, e);
                     // Formatting reopens the saved workbook, so it must follow the export that
                     // writes the file.
-                    ExcelDateFormatConversion(StateText4);
+                    ExcelDateFormatConversion(exportFileName);
                 }
                 else
                 {
@@ -422,17 +422,17 @@ namespace CatDataCollector
                     // An empty header cell gives null, which matches none of the labels below.
                     string first = rg.Cells[row, column].Value2;
                     // Header matching ignores case.
-                    if (string.Compare(first, ColumnLabel, true) == 0 || string.Compare(first, ResourceText34, true) == 0)
+                    if (string.Compare(first, ColumnRtcDate, true) == 0 || string.Compare(first, ColumnUtcDate, true) == 0)
                     {
                         // Patterns come from the current culture, so the resulting format follows
                         // the machine's regional settings.
                         rg.Cells[row, column].EntireColumn.NumberFormat = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
                     }
-                    else if (string.Compare(first, ColumnValue, true) == 0)
+                    else if (string.Compare(first, ColumnRtcTime, true) == 0)
                     {
                         rg.Cells[row, column].EntireColumn.NumberFormat = System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.LongTimePattern;
                     }
-                    else if (string.Compare(first, ResourceText35, true) == 0)
+                    else if (string.Compare(first, ColumnUtcTime, true) == 0)
                     {
                         // A fixed pattern, the same on every culture.
                         rg.Cells[row, column].EntireColumn.NumberFormat = "hh:mm:ss";

@@ -156,33 +156,33 @@ namespace CatDataCollector
                 // Every later step appends to this first line.
                 strKmlTag = FormatDataLine(isExtended,
                                                 strHeaderBackgroundColor,
-                                                dgvRow.Cells[ColumnFirstValue].Value.ToString());
+                                                dgvRow.Cells[ColumnSerialNumber].Value.ToString());
                 // Cell.Value.ToString() throws if a cell holds null, so every column read below
                 // must hold a value, even an empty string.
-                string logMemo = dgvRow.Cells[ColumnSecondValue].Value.ToString();
-                // The memo and both date cells are added only when they contain more than white
-                // space, so blank cells add no empty lines. The untrimmed value is what gets
-                // appended.
+                string logMemo = dgvRow.Cells[ColumnDescription].Value.ToString();
+                // The description, plant number and free text are added only when they contain more
+                // than white space, so blank cells add no empty lines. The untrimmed value is what
+                // gets appended.
                 if (!string.IsNullOrEmpty(logMemo.Trim()))
                 {
                     strKmlTag = strKmlTag + logMemo + System.Environment.NewLine;
                 }
 
-                string sFDate = dgvRow.Cells[ColumnThirdValue].Value.ToString();
-                if (!string.IsNullOrEmpty(sFDate.Trim()))
+                string plantNumber = dgvRow.Cells[ColumnPlantNumber].Value.ToString();
+                if (!string.IsNullOrEmpty(plantNumber.Trim()))
                 {
-                    strKmlTag = strKmlTag + sFDate + System.Environment.NewLine;
+                    strKmlTag = strKmlTag + plantNumber + System.Environment.NewLine;
                 }
 
-                string useFDate = dgvRow.Cells[ColumnFourthValue].Value.ToString();
-                if (!string.IsNullOrEmpty(useFDate.Trim()))
+                string freeText = dgvRow.Cells[ColumnFreeText].Value.ToString();
+                if (!string.IsNullOrEmpty(freeText.Trim()))
                 {
-                    strKmlTag = strKmlTag + useFDate + System.Environment.NewLine;
+                    strKmlTag = strKmlTag + freeText + System.Environment.NewLine;
                 }
-                // The label and value cells are always appended, with no emptiness check. The
-                // value is concatenated as an object, so a null value becomes an empty string here
+                // The RTC date and time cells are always appended, with no emptiness check. The
+                // time is concatenated as an object, so a null value becomes an empty string here
                 // instead of throwing.
-                string sTime = dgvRow.Cells[ColumnLabel].Value.ToString() + CatCommon.CommonData.Resource.GetResourceString(22110) + dgvRow.Cells[ColumnValue].Value + System.Environment.NewLine;
+                string sTime = dgvRow.Cells[ColumnRtcDate].Value.ToString() + CatCommon.CommonData.Resource.GetResourceString(22110) + dgvRow.Cells[ColumnRtcTime].Value + System.Environment.NewLine;
                 // This blank line always separates the header block from the time line, in both
                 // plain and extended output.
                 strKmlTag += System.Environment.NewLine;

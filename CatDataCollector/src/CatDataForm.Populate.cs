@@ -33,13 +33,13 @@ namespace CatDataCollector
 
                 // The export columns follow the order in which they are added here. Every column
                 // is a string except the RTC date, which is DateTime.
-                DataColumn lFileCol                        = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnFirstValue,             System.Type.GetType("System.String"));
-                DataColumn lSchemaCol                      = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ResourceText02,               System.Type.GetType("System.String"));
-                DataColumn lDescriptionCol                 = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnSecondValue,          System.Type.GetType("System.String"));
-                DataColumn lPlantNumCol                    = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnThirdValue,          System.Type.GetType("System.String"));
-                DataColumn lFreeTextCol                    = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnFourthValue,             System.Type.GetType("System.String"));
-                DataColumn lRTCDateCol                     = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnLabel,              System.Type.GetType("System.DateTime"));
-                DataColumn lRTCTimeCol                     = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnValue,              System.Type.GetType("System.String"));
+                DataColumn lFileCol                        = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnSerialNumber,             System.Type.GetType("System.String"));
+                DataColumn lSchemaCol                      = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnSchema,               System.Type.GetType("System.String"));
+                DataColumn lDescriptionCol                 = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnDescription,          System.Type.GetType("System.String"));
+                DataColumn lPlantNumCol                    = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnPlantNumber,          System.Type.GetType("System.String"));
+                DataColumn lFreeTextCol                    = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnFreeText,             System.Type.GetType("System.String"));
+                DataColumn lRTCDateCol                     = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnRtcDate,              System.Type.GetType("System.DateTime"));
+                DataColumn lRTCTimeCol                     = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnRtcTime,              System.Type.GetType("System.String"));
                 DataColumn lRTCUpdatedCol                  = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnRtcUpdated,           System.Type.GetType("System.String"));
                 DataColumn lDepthCol                       = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnDepth,                System.Type.GetType("System.String"));
                 DataColumn lSignalNormalizedCol            = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnSignalStrength,     System.Type.GetType("System.String"));
@@ -62,26 +62,26 @@ namespace CatDataCollector
                 DataColumn lRadioAudioIndicatorCol         = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnRadioAudioIndicator,  System.Type.GetType("System.String"));
                 DataColumn lGenny33AudioIndicatorCol       = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnGenny33AudioIndicator,  System.Type.GetType("System.String"));
                 DataColumn lGennyHFAudioIndicatorCol       = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnGennyHFAudioIndicator,  System.Type.GetType("System.String"));
-                DataColumn lReg1Col                        = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ResourceText30,                 System.Type.GetType("System.String"));
-                DataColumn lReg2Col                        = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ResourceText31,                 System.Type.GetType("System.String"));
-                DataColumn lReg3Col                        = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ResourceText32,                 System.Type.GetType("System.String"));
-                DataColumn lReg4Col                        = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ResourceText33,                 System.Type.GetType("System.String"));
-                DataColumn lUTCDateCol                     = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ResourceText34,              System.Type.GetType("System.String"));
-                DataColumn lUTCTimeCol                     = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ResourceText35,              System.Type.GetType("System.String"));
+                DataColumn lReg1Col                        = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnRegister1,                 System.Type.GetType("System.String"));
+                DataColumn lReg2Col                        = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnRegister2,                 System.Type.GetType("System.String"));
+                DataColumn lReg3Col                        = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnRegister3,                 System.Type.GetType("System.String"));
+                DataColumn lReg4Col                        = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnRegister4,                 System.Type.GetType("System.String"));
+                DataColumn lUTCDateCol                     = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnUtcDate,              System.Type.GetType("System.String"));
+                DataColumn lUTCTimeCol                     = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnUtcTime,              System.Type.GetType("System.String"));
                 DataColumn lHorizontalDilutionCol          = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(precisionColumnName,   System.Type.GetType("System.String"));
                 DataColumn lAltitudeCol                    = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(altitudeColumnName,             System.Type.GetType("System.String"));
-                DataColumn lGeoIDCol                       = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ResourceText38,                System.Type.GetType("System.String"));
-                DataColumn lDGPSTimeCol                    = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ResourceText39,             System.Type.GetType("System.String"));
-                DataColumn lDGPSIDCol                      = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ResourceText40,               System.Type.GetType("System.String"));
-                DataColumn lGeoIDUnitsCol                  = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ResourceText41,           System.Type.GetType("System.String"));
+                DataColumn lGeoIDCol                       = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnGeoId,                System.Type.GetType("System.String"));
+                DataColumn lDGPSTimeCol                    = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnDgpsTime,             System.Type.GetType("System.String"));
+                DataColumn lDGPSIDCol                      = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnDgpsId,               System.Type.GetType("System.String"));
+                DataColumn lGeoIDUnitsCol                  = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnGeoIdUnits,           System.Type.GetType("System.String"));
                 DataColumn lFixCol                         = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(recordTypeColumnName,                  System.Type.GetType("System.String"));
                 DataColumn lSatellitesCol                  = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(satellitesColumnName,           System.Type.GetType("System.String"));
-                DataColumn lAltitudeUnitsCol               = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ResourceText44,        System.Type.GetType("System.String"));
+                DataColumn lAltitudeUnitsCol               = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnAltitudeUnits,        System.Type.GetType("System.String"));
                 DataColumn lLatitudeCol                    = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(latitudeColumnName,             System.Type.GetType("System.String"));
                 DataColumn lLongitudeCol                   = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(longitudeColumnName,            System.Type.GetType("System.String"));
-                DataColumn lTimeReferenceCol               = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ResourceText47,        System.Type.GetType("System.String"));
+                DataColumn lTimeReferenceCol               = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnTimeReference,        System.Type.GetType("System.String"));
                 DataColumn lHeadingCol                     = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(speedColumnName,              System.Type.GetType("System.String"));
-                DataColumn lGroundSpeedCol                 = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ResourceText49,          System.Type.GetType("System.String"));
+                DataColumn lGroundSpeedCol                 = CatDataTable.CatDataTable.Instance.mDataTable.Columns.Add(ColumnGroundSpeed,          System.Type.GetType("System.String"));
 
                 // Each label falls back to the English text given if LanguageData has no entry for
                 // the tag.

@@ -91,10 +91,10 @@ namespace CatDataCollector
                             // Update the reference and reference control
                             if (string.IsNullOrEmpty(selectionSerialNumber))
                             {
-                                selectionSerialNumber = dataGridViewRow.Cells[ColumnFirstValue].Value.ToString();
+                                selectionSerialNumber = dataGridViewRow.Cells[ColumnSerialNumber].Value.ToString();
                             }
 
-                            string loggingDateUTC = dataGridViewRow.Cells[ColumnLabel].Value.ToString();
+                            string loggingDateUTC = dataGridViewRow.Cells[ColumnRtcDate].Value.ToString();
                             // Only text before the first comma is parsed as the date. A comma at
                             // index 0, or no comma at all, leaves the string whole.
                             int periodIndex = loggingDateUTC.IndexOf(",");
@@ -107,7 +107,7 @@ namespace CatDataCollector
                             Date date = new Date();
                             date.ConvertStringToDate(loggingDateUTC, dfType);
 
-                            string loggingTimeUTC = dataGridViewRow.Cells[ColumnValue].Value.ToString();
+                            string loggingTimeUTC = dataGridViewRow.Cells[ColumnRtcTime].Value.ToString();
                             string[] timeParts = loggingTimeUTC.Split(':');
                             // The time cell must be "hh:mm:ss" with each part from 0 to 255. Fewer
                             // parts or non-numeric text throws, and the outer catch then skips the
@@ -122,13 +122,13 @@ namespace CatDataCollector
                              // turned back into UTC before being matched against the log entries.
                              Utilities.ConvertTZtoUTC(date, time, tz, ref utcDate, ref utcTime);
 
-                            if (selectionSerialNumber == dataGridViewRow.Cells[ColumnFirstValue].Value.ToString())
+                            if (selectionSerialNumber == dataGridViewRow.Cells[ColumnSerialNumber].Value.ToString())
                             {
                                 logReferenceList.Add(new Tuple<Date, string>(utcDate, utcTime.AsString()));
 
-                                dataGridViewRow.Cells[ColumnSecondValue].Value = StateText1;
-                                dataGridViewRow.Cells[ColumnThirdValue].Value = StateText2;
-                                dataGridViewRow.Cells[ColumnFourthValue].Value = StateText3;
+                                dataGridViewRow.Cells[ColumnDescription].Value = selectedReference;
+                                dataGridViewRow.Cells[ColumnPlantNumber].Value = selectedPlantNumber;
+                                dataGridViewRow.Cells[ColumnFreeText].Value = selectedFreeText;
                             }
                             else
                             {
@@ -138,18 +138,18 @@ namespace CatDataCollector
 									string logFullFilePath = CatLoggingData.FileName(selectionSerialNumber);
                                     CatLoggingData catLogData = new CatLoggingData();
                                     CatLoggingData.Read(logFullFilePath, ref catLogData);
-                                    catLogData.UpdateLogReference(logReferenceList, StateText1, StateText2, StateText3);
+                                    catLogData.UpdateLogReference(logReferenceList, selectedReference, selectedPlantNumber, selectedFreeText);
                                     catLogData.Write(logFullFilePath);
 
                                     // Start a new set
                                     logReferenceList.Clear();
-                                    selectionSerialNumber = dataGridViewRow.Cells[ColumnFirstValue].Value.ToString();
+                                    selectionSerialNumber = dataGridViewRow.Cells[ColumnSerialNumber].Value.ToString();
 
                                     logReferenceList.Add(new Tuple<Date, string>(utcDate, utcTime.AsString()));
 
-                                    dataGridViewRow.Cells[ColumnSecondValue].Value = StateText1;
-                                    dataGridViewRow.Cells[ColumnThirdValue].Value = StateText2;
-                                    dataGridViewRow.Cells[ColumnFourthValue].Value = StateText3;
+                                    dataGridViewRow.Cells[ColumnDescription].Value = selectedReference;
+                                    dataGridViewRow.Cells[ColumnPlantNumber].Value = selectedPlantNumber;
+                                    dataGridViewRow.Cells[ColumnFreeText].Value = selectedFreeText;
                                 }
                             }
                         }
@@ -164,7 +164,7 @@ namespace CatDataCollector
 					string logFullFilePath = CatLoggingData.FileName(selectionSerialNumber);
                     CatLoggingData catLogData = new CatLoggingData();
                     CatLoggingData.Read(logFullFilePath, ref catLogData);
-                    catLogData.UpdateLogReference(logReferenceList, StateText1, StateText2, StateText3);
+                    catLogData.UpdateLogReference(logReferenceList, selectedReference, selectedPlantNumber, selectedFreeText);
                     catLogData.Write(logFullFilePath);
                     logReferenceList.Clear();
                 }
@@ -386,9 +386,9 @@ namespace CatDataCollector
                 this.ReferenceDropDown.HideDropDown();
                 // The three texts are stored before StartReference runs, so that run writes the
                 // newly chosen values.
-                StateText1 = e.mszReference;
-                StateText2 = e.mszPlantNumber;
-                StateText3 = e.mszFreeText;
+                selectedReference = e.mszReference;
+                selectedPlantNumber = e.mszPlantNumber;
+                selectedFreeText = e.mszFreeText;
 
                 StartReference();
             }
@@ -409,9 +409,9 @@ namespace CatDataCollector
             {
                 // SelectedRows[0] throws when nothing is selected, and a null cell throws on
                 // ToString. Either way the reference control keeps its previous text.
-                referenceControl.Set(dataGrid.SelectedRows[0].Cells[ColumnSecondValue].Value.ToString(),
-                    dataGrid.SelectedRows[0].Cells[ColumnThirdValue].Value.ToString(), 
-                    dataGrid.SelectedRows[0].Cells[ColumnFourthValue].Value.ToString());
+                referenceControl.Set(dataGrid.SelectedRows[0].Cells[ColumnDescription].Value.ToString(),
+                    dataGrid.SelectedRows[0].Cells[ColumnPlantNumber].Value.ToString(), 
+                    dataGrid.SelectedRows[0].Cells[ColumnFreeText].Value.ToString());
             }
             catch (Exception ex)
             {

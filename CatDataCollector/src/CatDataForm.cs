@@ -43,9 +43,9 @@ namespace CatDataCollector {
         private ReferenceControl.ReferenceControl referenceControl;
         private ToolStripControlHost referenceHost;
         private ToolStripDropDown referenceDropDown;
-        String StateText1;
-        String StateText2;
-        String StateText3;
+        String selectedReference;
+        String selectedPlantNumber;
+        String selectedFreeText;
         /// <summary>
         /// Each background job (export, populate, reference) has a thread, a start event, a stop or
         /// done event, and a completion delegate.
@@ -65,20 +65,20 @@ namespace CatDataCollector {
         ManualResetEvent referenceDoneEvent;
         public ReferenceThreadFinished mReferenceThreadFinished;
 
-        private string StateText4;
+        private string exportFileName;
         private bool exitOnLoad;
 
         /// <summary>
         /// Field initializers run before the constructor body, so these texts are loaded before
         /// InitializeComponent and before any worker thread exists.
         /// </summary>
-        private string ColumnFirstValue = GeneratedHelpers.StringTable.Get(1195);
-        private string ResourceText02 = GeneratedHelpers.StringTable.Get(1222);
-        private string ColumnSecondValue = GeneratedHelpers.StringTable.Get(1237);
-        private string ColumnThirdValue = GeneratedHelpers.StringTable.Get(1264);
-        private string ColumnFourthValue = GeneratedHelpers.StringTable.Get(1289);
-        private string ColumnLabel = GeneratedHelpers.StringTable.Get(1308);
-        private string ColumnValue = GeneratedHelpers.StringTable.Get(1317);
+        private string ColumnSerialNumber = GeneratedHelpers.StringTable.Get(1195);
+        private string ColumnSchema = GeneratedHelpers.StringTable.Get(1222);
+        private string ColumnDescription = GeneratedHelpers.StringTable.Get(1237);
+        private string ColumnPlantNumber = GeneratedHelpers.StringTable.Get(1264);
+        private string ColumnFreeText = GeneratedHelpers.StringTable.Get(1289);
+        private string ColumnRtcDate = GeneratedHelpers.StringTable.Get(1308);
+        private string ColumnRtcTime = GeneratedHelpers.StringTable.Get(1317);
         private string ColumnRtcUpdated = GeneratedHelpers.StringTable.Get(1326);
         private string ColumnDepth = GeneratedHelpers.StringTable.Get(1349);
         private string ColumnSignalStrength = GeneratedHelpers.StringTable.Get(1378);
@@ -101,26 +101,26 @@ namespace CatDataCollector {
         private string ColumnRadioAudioIndicator = GeneratedHelpers.StringTable.Get(1819);
         private string ColumnGenny33AudioIndicator = GeneratedHelpers.StringTable.Get(1862);
         private string ColumnGennyHFAudioIndicator = GeneratedHelpers.StringTable.Get(1911);
-        private string ResourceText30 = GeneratedHelpers.StringTable.Get(1960);
-        private string ResourceText31 = GeneratedHelpers.StringTable.Get(1981);
-        private string ResourceText32 = GeneratedHelpers.StringTable.Get(2002);
-        private string ResourceText33 = GeneratedHelpers.StringTable.Get(2023);
-        private string ResourceText34 = GeneratedHelpers.StringTable.Get(2044);
-        private string ResourceText35 = GeneratedHelpers.StringTable.Get(2061);
+        private string ColumnRegister1 = GeneratedHelpers.StringTable.Get(1960);
+        private string ColumnRegister2 = GeneratedHelpers.StringTable.Get(1981);
+        private string ColumnRegister3 = GeneratedHelpers.StringTable.Get(2002);
+        private string ColumnRegister4 = GeneratedHelpers.StringTable.Get(2023);
+        private string ColumnUtcDate = GeneratedHelpers.StringTable.Get(2044);
+        private string ColumnUtcTime = GeneratedHelpers.StringTable.Get(2061);
         private string precisionColumnName = GeneratedHelpers.StringTable.Get(2068);
         private string altitudeColumnName = GeneratedHelpers.StringTable.Get(2107);
-        private string ResourceText38 = GeneratedHelpers.StringTable.Get(2124);
-        private string ResourceText39 = GeneratedHelpers.StringTable.Get(2135);
-        private string ResourceText40 = GeneratedHelpers.StringTable.Get(2154);
-        private string ResourceText41 = GeneratedHelpers.StringTable.Get(2169);
+        private string ColumnGeoId = GeneratedHelpers.StringTable.Get(2124);
+        private string ColumnDgpsTime = GeneratedHelpers.StringTable.Get(2135);
+        private string ColumnDgpsId = GeneratedHelpers.StringTable.Get(2154);
+        private string ColumnGeoIdUnits = GeneratedHelpers.StringTable.Get(2169);
         private string recordTypeColumnName = GeneratedHelpers.StringTable.Get(2192);
         private string satellitesColumnName = GeneratedHelpers.StringTable.Get(2207);
-        private string ResourceText44 = GeneratedHelpers.StringTable.Get(2248);
+        private string ColumnAltitudeUnits = GeneratedHelpers.StringTable.Get(2248);
         private string latitudeColumnName = GeneratedHelpers.StringTable.Get(2277);
         private string longitudeColumnName = GeneratedHelpers.StringTable.Get(2294);
-        private string ResourceText47 = GeneratedHelpers.StringTable.Get(2313);
+        private string ColumnTimeReference = GeneratedHelpers.StringTable.Get(2313);
         private string speedColumnName = GeneratedHelpers.StringTable.Get(2342);
-        private string ResourceText49 = GeneratedHelpers.StringTable.Get(2357);
+        private string ColumnGroundSpeed = GeneratedHelpers.StringTable.Get(2357);
 
         public CatDataForm() {
             exitOnLoad = false;
@@ -161,10 +161,10 @@ namespace CatDataCollector {
             waitForm = new PleaseWaitForm.PleaseWaitForm();
 
             // The status texts start as empty strings, not null.
-            StateText4 = String.Empty;
-            StateText1 = String.Empty;
-            StateText2 = String.Empty;
-            StateText3 = String.Empty;
+            exportFileName = String.Empty;
+            selectedReference = String.Empty;
+            selectedPlantNumber = String.Empty;
+            selectedFreeText = String.Empty;
 
             // The reference picker is a full control, so it is wrapped in a ToolStripControlHost
             // and placed in its own ToolStripDropDown. The toolbar button then opens this control

@@ -50,7 +50,7 @@ namespace Tests.CatDataCollector
         private static string Export(CatDataForm form, string extension)
         {
             string file = Path.Combine(TestEnvironment.Folder, "data", "export" + extension);
-            TestEnvironment.Field("StateText4").SetValue(form, file);
+            TestEnvironment.Field("exportFileName").SetValue(form, file);
             form.Output();
             form.Dispose();
             return file;
@@ -126,7 +126,7 @@ namespace Tests.CatDataCollector
         /// </summary>
         private static string StartExport(CatDataForm form, string file)
         {
-            TestEnvironment.Field("StateText4").SetValue(form, file);
+            TestEnvironment.Field("exportFileName").SetValue(form, file);
             Form waitForm = (Form)TestEnvironment.Field("waitForm").GetValue(form);
             string message = null;
             DateTime deadline = DateTime.Now.AddSeconds(20);
