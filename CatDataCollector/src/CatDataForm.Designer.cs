@@ -24,17 +24,17 @@ namespace CatDataCollector
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
             this.mainToolStrip = new System.Windows.Forms.ToolStrip();
             this.ReferenceDropDown = new System.Windows.Forms.ToolStripDropDownButton();
-            this.ReloadButton = new System.Windows.Forms.ToolStripButton();
-            this.SaveButton = new System.Windows.Forms.ToolStripButton();
+            this.OpenFileButton = new System.Windows.Forms.ToolStripButton();
+            this.ViewButton = new System.Windows.Forms.ToolStripButton();
             this.FirstSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.CloseButton = new System.Windows.Forms.ToolStripButton();
+            this.DbUpdateButton = new System.Windows.Forms.ToolStripButton();
             this.KmlButton = new System.Windows.Forms.ToolStripButton();
             this.SecondSeparator = new System.Windows.Forms.ToolStripSeparator();
             this.ExportDropDown = new System.Windows.Forms.ToolStripDropDownButton();
-            this.ExportCsvMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.ExportAllCellMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ExportSelectedMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ExportSeparator = new System.Windows.Forms.ToolStripSeparator();
-            this.ExportExcelMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.ExportViewMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.dataGrid = new System.Windows.Forms.DataGridView();
             this.StatusBar = new System.Windows.Forms.StatusStrip();
             this.statusLabel = new System.Windows.Forms.ToolStripStatusLabel();
@@ -51,10 +51,10 @@ namespace CatDataCollector
             this.mainToolStrip.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
             this.mainToolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.ReferenceDropDown,
-            this.ReloadButton,
-            this.SaveButton,
+            this.OpenFileButton,
+            this.ViewButton,
             this.FirstSeparator,
-            this.CloseButton,
+            this.DbUpdateButton,
             this.KmlButton,
             this.SecondSeparator,
             this.ExportDropDown});
@@ -63,7 +63,7 @@ namespace CatDataCollector
             this.mainToolStrip.Size = new System.Drawing.Size(707, 30);
             this.mainToolStrip.TabIndex = 0;
             this.mainToolStrip.Text = "commandToolStrip";
-            this.mainToolStrip.MouseEnter += new System.EventHandler(this.FocusOnShown);
+            this.mainToolStrip.MouseEnter += new System.EventHandler(this.FocusOnToolStripMouseEnter);
             // 
             // ReferenceDropDown
             // 
@@ -76,38 +76,38 @@ namespace CatDataCollector
             this.ReferenceDropDown.DropDownOpening += new System.EventHandler(this.ShowSelectedReference);
             this.ReferenceDropDown.DropDownOpened += new System.EventHandler(this.FocusReferenceControl);
             // 
-            // ReloadButton
+            // OpenFileButton
             // 
-            this.ReloadButton.Image = ((System.Drawing.Image)(resources.GetObject("openToolStripButton.Image")));
-            this.ReloadButton.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.ReloadButton.Name = "openToolStripButton";
-            this.ReloadButton.Size = new System.Drawing.Size(99, 27);
-            this.ReloadButton.Text = "Open File";
-            this.ReloadButton.ToolTipText = "Open Excel File";
-            this.ReloadButton.Click += new System.EventHandler(this.OpenFieldChooser);
+            this.OpenFileButton.Image = ((System.Drawing.Image)(resources.GetObject("openToolStripButton.Image")));
+            this.OpenFileButton.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.OpenFileButton.Name = "openToolStripButton";
+            this.OpenFileButton.Size = new System.Drawing.Size(99, 27);
+            this.OpenFileButton.Text = "Open File";
+            this.OpenFileButton.ToolTipText = "Open Excel File";
+            this.OpenFileButton.Click += new System.EventHandler(this.OpenFieldChooser);
             // 
-            // SaveButton
+            // ViewButton
             // 
-            this.SaveButton.Image = ((System.Drawing.Image)(resources.GetObject("refreshToolStripButton.Image")));
-            this.SaveButton.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.SaveButton.Name = "refreshToolStripButton";
-            this.SaveButton.Size = new System.Drawing.Size(53, 27);
-            this.SaveButton.Text = "View";
-            this.SaveButton.Click += new System.EventHandler(this.OpenDataFilter);
+            this.ViewButton.Image = ((System.Drawing.Image)(resources.GetObject("refreshToolStripButton.Image")));
+            this.ViewButton.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.ViewButton.Name = "refreshToolStripButton";
+            this.ViewButton.Size = new System.Drawing.Size(53, 27);
+            this.ViewButton.Text = "View";
+            this.ViewButton.Click += new System.EventHandler(this.OpenDataFilter);
             // 
             // FirstSeparator
             // 
             this.FirstSeparator.Name = "toolStripSeparator5";
             this.FirstSeparator.Size = new System.Drawing.Size(6, 30);
             // 
-            // CloseButton
+            // DbUpdateButton
             // 
-            this.CloseButton.Image = ((System.Drawing.Image)(resources.GetObject("importToolStripButton.Image")));
-            this.CloseButton.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.CloseButton.Name = "importToolStripButton";
-            this.CloseButton.Size = new System.Drawing.Size(88, 27);
-            this.CloseButton.Text = "DB Update";
-            this.CloseButton.Click += new System.EventHandler(this.OpenOptions);
+            this.DbUpdateButton.Image = ((System.Drawing.Image)(resources.GetObject("importToolStripButton.Image")));
+            this.DbUpdateButton.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.DbUpdateButton.Name = "importToolStripButton";
+            this.DbUpdateButton.Size = new System.Drawing.Size(88, 27);
+            this.DbUpdateButton.Text = "DB Update";
+            this.DbUpdateButton.Click += new System.EventHandler(this.OpenOptions);
             // 
             // KmlButton
             // 
@@ -127,10 +127,10 @@ namespace CatDataCollector
             // 
             this.ExportDropDown.AutoToolTip = false;
             this.ExportDropDown.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.ExportCsvMenuItem,
+            this.ExportAllCellMenuItem,
             this.ExportSelectedMenuItem,
             this.ExportSeparator,
-            this.ExportExcelMenuItem});
+            this.ExportViewMenuItem});
             this.ExportDropDown.Image = ((System.Drawing.Image)(global::GeneratedHelpers.EmbeddedType.ExportCSV));
             this.ExportDropDown.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.ExportDropDown.ImageTransparentColor = System.Drawing.Color.Transparent;
@@ -138,13 +138,13 @@ namespace CatDataCollector
             this.ExportDropDown.Size = new System.Drawing.Size(69, 27);
             this.ExportDropDown.Text = "Export";
             // 
-            // ExportCsvMenuItem
+            // ExportAllCellMenuItem
             // 
-            this.ExportCsvMenuItem.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.ExportCsvMenuItem.Name = "allCellToolStripMenuItem";
-            this.ExportCsvMenuItem.Size = new System.Drawing.Size(152, 22);
-            this.ExportCsvMenuItem.Text = "All Cell to File";
-            this.ExportCsvMenuItem.Click += new System.EventHandler(this.ShowExportDialog);
+            this.ExportAllCellMenuItem.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.ExportAllCellMenuItem.Name = "allCellToolStripMenuItem";
+            this.ExportAllCellMenuItem.Size = new System.Drawing.Size(152, 22);
+            this.ExportAllCellMenuItem.Text = "All Cell to File";
+            this.ExportAllCellMenuItem.Click += new System.EventHandler(this.ShowExportDialog);
             // 
             // ExportSelectedMenuItem
             // 
@@ -159,13 +159,13 @@ namespace CatDataCollector
             this.ExportSeparator.Name = "toolStripSeparator4";
             this.ExportSeparator.Size = new System.Drawing.Size(149, 6);
             // 
-            // ExportExcelMenuItem
+            // ExportViewMenuItem
             // 
-            this.ExportExcelMenuItem.ImageTransparentColor = System.Drawing.Color.Transparent;
-            this.ExportExcelMenuItem.Name = "exportViewToolStripMenuItem";
-            this.ExportExcelMenuItem.Size = new System.Drawing.Size(152, 22);
-            this.ExportExcelMenuItem.Text = "View to File";
-            this.ExportExcelMenuItem.Click += new System.EventHandler(this.ShowExportDialogNew);
+            this.ExportViewMenuItem.ImageTransparentColor = System.Drawing.Color.Transparent;
+            this.ExportViewMenuItem.Name = "exportViewToolStripMenuItem";
+            this.ExportViewMenuItem.Size = new System.Drawing.Size(152, 22);
+            this.ExportViewMenuItem.Text = "View to File";
+            this.ExportViewMenuItem.Click += new System.EventHandler(this.ShowViewExportDialog);
             // 
             // dataGrid
             // 
@@ -237,7 +237,7 @@ namespace CatDataCollector
             this.Text = "Data - DataにCELL All";
             this.Load += new System.EventHandler(this.HandleFormLoad);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnHelpKeyDown);
-            this.MouseEnter += new System.EventHandler(this.FocusOnActivated);
+            this.MouseEnter += new System.EventHandler(this.FocusOnMouseEnter);
             this.mainToolStrip.ResumeLayout(false);
             this.mainToolStrip.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGrid)).EndInit();
@@ -297,12 +297,12 @@ namespace CatDataCollector
                 // the text.
                 this.ReferenceDropDown.Text = LanguageData.Instance.GetTagFromName("CCO_003_0000_CatDataForm", "List Select") + "(Lit)";
                 this.ReferenceDropDown.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0001_CatDataForm_SelectListToolTip","選択可能一覧を表示します");
-                this.ReloadButton.Text = LanguageData.Instance.GetTagFromName("CCO_003_0002_CatDataForm", "Open File");
-                this.ReloadButton.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0003_CatDataForm_OpenFileToolTip","EXCELファイルを開きます");
-                this.SaveButton.Text = LanguageData.Instance.GetTagFromName("CCO_003_0004_CatDataForm", "View");
-                this.SaveButton.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0005_CatDataForm_ViewToolTip","一覧を再表示します");
-                this.CloseButton.Text = LanguageData.Instance.GetTagFromName("CCO_003_0006_CatDataForm", "DB Update");
-                this.CloseButton.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0007_CatDataForm_DBUpdateToolTip","選択している行をデータベースに登録します");
+                this.OpenFileButton.Text = LanguageData.Instance.GetTagFromName("CCO_003_0002_CatDataForm", "Open File");
+                this.OpenFileButton.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0003_CatDataForm_OpenFileToolTip","EXCELファイルを開きます");
+                this.ViewButton.Text = LanguageData.Instance.GetTagFromName("CCO_003_0004_CatDataForm", "View");
+                this.ViewButton.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0005_CatDataForm_ViewToolTip","一覧を再表示します");
+                this.DbUpdateButton.Text = LanguageData.Instance.GetTagFromName("CCO_003_0006_CatDataForm", "DB Update");
+                this.DbUpdateButton.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0007_CatDataForm_DBUpdateToolTip","選択している行をデータベースに登録します");
                 this.KmlButton.Text = LanguageData.Instance.GetTagFromName("CCO_003_0008_CatDataForm", "KML Export");
                 this.KmlButton.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0009_CatDataForm_KMLExportToolTip","KML形式にエクスポートします");
                 this.dataGrid.TopLeftHeaderCell.Value = LanguageData.Instance.GetTagFromName("CCO_501_0026_CommonSelContorol","Range select");
@@ -314,9 +314,9 @@ namespace CatDataCollector
                 this.ExportDropDown.Text = LanguageData.Instance.GetTagFromName("CCO_003_0010_CatDataForm", "Export") + "(Lit)";
                 // For the export menu items only the tooltips are localized. Their captions keep
                 // the designer text.
-                this.ExportCsvMenuItem.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0011_CatDataForm", "Export all data to file.");
+                this.ExportAllCellMenuItem.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0011_CatDataForm", "Export all data to file.");
                 this.ExportSelectedMenuItem.ToolTipText = LanguageData.Instance.GetTagFromName("CCO_003_0012_CatDataForm", "Export only lit name cells.");
-                this.ExportExcelMenuItem.ToolTipText = LanguageData.Instance.GetTagFromName("CISC_MC_00_033", "List refresh");
+                this.ExportViewMenuItem.ToolTipText = LanguageData.Instance.GetTagFromName("CISC_MC_00_033", "List refresh");
             }
             catch (Exception ex)
             {

@@ -166,17 +166,17 @@ namespace CatDataCollector
             {
                 // Captions are rebuilt from their base text on every call, so the suffixes added
                 // below never pile up.
-                ExportCsvMenuItem.Text = LanguageData.Instance.GetTagFromName("mRun", "Run");
+                ExportAllCellMenuItem.Text = LanguageData.Instance.GetTagFromName("mRun", "Run");
                 ExportSelectedMenuItem.Text = LanguageData.Instance.GetTagFromName("mExport", "Export");
-                ExportExcelMenuItem.Text = LanguageData.Instance.GetTagFromName("mPrint", "Print");
+                ExportViewMenuItem.Text = LanguageData.Instance.GetTagFromName("mPrint", "Print");
 
                 // When there are no rows, all three items get the Monitor suffix and are disabled.
                 if (CatDataTable.CatDataTable.Instance.mRows == 0)
                 {
                     string msg = LanguageData.Instance.GetTagFromName("mMonitor", "Monitor");
-                    ExportCsvMenuItem.Text += msg;
+                    ExportAllCellMenuItem.Text += msg;
                     ExportSelectedMenuItem.Text += msg;
-                    ExportExcelMenuItem.Text += msg;
+                    ExportViewMenuItem.Text += msg;
                     export = false;
                     refresh = false;
                 }
@@ -187,7 +187,7 @@ namespace CatDataCollector
                     if (!DataCollectionData.DataCollectionData.Instance.Default)
                     {
                         string msg = LanguageData.Instance.GetTagFromName("mChange", "Change");
-                        ExportExcelMenuItem.Text += msg;
+                        ExportViewMenuItem.Text += msg;
                         refresh = false;
                     }
                     else
@@ -197,15 +197,15 @@ namespace CatDataCollector
                         if (dataGrid.Rows.Cast<DataGridViewRow>().All(MatchesRowFilter))
                         {
                             string msg = LanguageData.Instance.GetTagFromName("mRefresh", "Refresh");
-                            ExportExcelMenuItem.Text += msg;
+                            ExportViewMenuItem.Text += msg;
                             refresh = false;
                         }
                     }
                 }
 
-                ExportCsvMenuItem.Enabled = export;
+                ExportAllCellMenuItem.Enabled = export;
                 ExportSelectedMenuItem.Enabled = export;
-                ExportExcelMenuItem.Enabled = refresh;
+                ExportViewMenuItem.Enabled = refresh;
             }
             catch (Exception ex)
             {
@@ -272,7 +272,7 @@ namespace CatDataCollector
             }
         }
 
-        private void ShowExportDialogNew(object sender, EventArgs e)
+        private void ShowViewExportDialog(object sender, EventArgs e)
         {
             try
             {

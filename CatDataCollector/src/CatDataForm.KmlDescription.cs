@@ -205,7 +205,7 @@ namespace CatDataCollector
                     // In extended mode this opening part has to come before the first report row,
                     // and the matching closing part is added after the last one. The two must stay
                     // paired inside this block.
-                    strKmlTag += NewLineIfEnabled(isExtended);
+                    strKmlTag += KmlRowOpeningIfExtended(isExtended);
                     // The order of these blocks fixes the order of rows in the placemark. Only
                     // depth and the two angles pass a unit suffix; every other field passes an
                     // empty one.
@@ -343,9 +343,9 @@ namespace CatDataCollector
                                                                     dgvRow.Cells[ColumnGennyHFAudioIndicator].Value.ToString(), "");
                     }
 
-                    // This closes what NewLineIfEnabled opened. In plain mode both return an empty
+                    // This closes what KmlRowOpeningIfExtended opened. In plain mode both return an empty
                     // string, so nothing is added.
-                    strKmlTag += TrailingNewLineIfEnabled(isExtended);
+                    strKmlTag += KmlRowClosingIfExtended(isExtended);
                 }
 			}
 			catch(Exception ex)
@@ -393,7 +393,7 @@ namespace CatDataCollector
         /// Returns the closing part of the extended data section, or an empty string in plain mode
         /// or if the resource lookup fails.
         /// </summary>
-        private string TrailingNewLineIfEnabled(bool isExtended)
+        private string KmlRowClosingIfExtended(bool isExtended)
         {
             try
             {
@@ -415,10 +415,10 @@ namespace CatDataCollector
 
         /// <summary>
         /// Returns the opening part of the extended data section, or an empty string in plain mode.
-        /// It must be used together with TrailingNewLineIfEnabled so that the extended output stays
+        /// It must be used together with KmlRowClosingIfExtended so that the extended output stays
         /// balanced.
         /// </summary>
-        private string NewLineIfEnabled(bool isExtended)
+        private string KmlRowOpeningIfExtended(bool isExtended)
         {
             try
             {

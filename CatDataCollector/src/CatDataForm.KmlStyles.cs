@@ -38,7 +38,7 @@ namespace CatDataCollector
                 res = CatRegistry.Instance.GetKmlSpecialScale(ref special);
                 float specialScale = Convert.ToInt32(special) / (float)10;
 
-                string specialNormalColour = createsSpecialNormalColour();
+                string specialNormalColour = createSpecialNormalColour();
                 string specialHighlightColour = GetKmlSpecialHighlightColour();
 
                 string labelColourOpacity = string.Empty;
@@ -351,7 +351,7 @@ namespace CatDataCollector
             return pinColourAbgr;
         }
 
-        private string createsSpecialNormalColour()
+        private string createSpecialNormalColour()
         {
             string pinColourAbgr = "ffffffff";
 

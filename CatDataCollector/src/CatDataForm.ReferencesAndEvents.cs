@@ -35,9 +35,9 @@ namespace CatDataCollector
         public delegate void ReferenceThreadFinished();
 
         /// <summary>
-        /// Callback for FilterThreadFinished method
+        /// Callback for ExportThreadFinished method
         /// </summary>
-        public delegate void FilterThreadFinished();
+        public delegate void ExportThreadFinished();
 
         /// <summary>
         ///  Update the datagrid
@@ -297,10 +297,9 @@ namespace CatDataCollector
         /// <summary>
         /// set the focus
         /// </summary>
-        private void FocusOnActivated(object sender, EventArgs e)
+        private void FocusOnMouseEnter(object sender, EventArgs e)
         {
-            bool
-                bResult = this.Focus();
+            this.Focus();
         }
 
         /// <summary>
@@ -308,10 +307,9 @@ namespace CatDataCollector
         /// </summary>
         /// <param name="sender">snd.</param>
         /// <param name="e">event data</param>
-        private void FocusOnShown(object sender, EventArgs e)
+        private void FocusOnToolStripMouseEnter(object sender, EventArgs e)
         {
-            bool
-                bResult = this.Focus();
+            this.Focus();
         }
 
         /// <summary>
@@ -337,11 +335,8 @@ namespace CatDataCollector
 
                         case Keys.F3:
                             // process F3 request
-                            DialogResult
-                                ValidationresultResult;
-
                             // pop a message box showing the form name
-                            ValidationresultResult = MessageBox.Show(this.Tag.ToString(),
+                            MessageBox.Show(this.Tag.ToString(),
                                     "Form Name",
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Information);
@@ -365,7 +360,7 @@ namespace CatDataCollector
             try
             {
                 KMLOptionsForm kmlOptionsForm = new KMLOptionsForm();
-                DialogResult result = kmlOptionsForm.ShowDialog();
+                kmlOptionsForm.ShowDialog();
                 kmlOptionsForm.Dispose();
             }
             catch (Exception ex)

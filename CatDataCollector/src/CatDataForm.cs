@@ -20,18 +20,18 @@ namespace CatDataCollector {
 
         private IContainer components;
         private ToolStrip mainToolStrip;
-        private ToolStripButton ReloadButton;
+        private ToolStripButton OpenFileButton;
         private DataGridView dataGrid;
         private StatusStrip StatusBar;
         private SaveFileDialog saveFileDialog;
         private ToolStripStatusLabel statusLabel;
-        private ToolStripButton SaveButton;
+        private ToolStripButton ViewButton;
         private ToolStripDropDownButton ExportDropDown;
-        private ToolStripMenuItem ExportCsvMenuItem;
+        private ToolStripMenuItem ExportAllCellMenuItem;
         private ToolStripMenuItem ExportSelectedMenuItem;
         private ToolStripSeparator ExportSeparator;
-        private ToolStripMenuItem ExportExcelMenuItem;
-        private ToolStripButton CloseButton;
+        private ToolStripMenuItem ExportViewMenuItem;
+        private ToolStripButton DbUpdateButton;
         private ToolStripSeparator SecondSeparator;
         private ToolStripButton KmlButton;
         private ToolStripDropDownButton ReferenceDropDown;
@@ -53,7 +53,7 @@ namespace CatDataCollector {
         Thread exportThread;
         ManualResetEvent exportStartEvent;
         ManualResetEvent exportStopEvent;
-        public FilterThreadFinished mExportThreadFinished;
+        public ExportThreadFinished mExportThreadFinished;
 
         Thread populateThread;
         ManualResetEvent populateStartEvent;
@@ -145,7 +145,7 @@ namespace CatDataCollector {
             exportStartEvent = new ManualResetEvent(false);
             exportStopEvent = new ManualResetEvent(false);
             // When an export finishes, OpenExportedFile is the handler that runs.
-            mExportThreadFinished = new FilterThreadFinished(OpenExportedFile);
+            mExportThreadFinished = new ExportThreadFinished(OpenExportedFile);
 
             fieldChooserForm = new FieldChooserForm.FieldChooserForm();
             // The field chooser, filter and options dialogs all report changes through

@@ -133,7 +133,7 @@ namespace Tests.CatDataCollector
             {
                 form.Show();
                 FieldChooserForm chooser = (FieldChooserForm)TestEnvironment.Field("fieldChooserForm").GetValue(form);
-                ToolStripItem viewToFile = (ToolStripItem)TestEnvironment.Field("ExportExcelMenuItem").GetValue(form);
+                ToolStripItem viewToFile = (ToolStripItem)TestEnvironment.Field("ExportViewMenuItem").GetValue(form);
                 DataGridView grid = (DataGridView)TestEnvironment.Field("dataGrid").GetValue(form);
                 // Chooses the fields in the main window's field chooser, whose OK reloads the grid,
                 // then selects the Reference row.
