@@ -1,8 +1,8 @@
 // Stand-in for the program's hidden string table and embedded images, whose contents the first
 // commit does not hold and which are not decoded here. Every string lookup answers a placeholder
 // that names its id ("#1195"), distinct for each id; every image is a blank placeholder.
-// GeneratedHelpers.StringTable.Get, StringTable.c43344be878145cd8d2152d7a2d0a0476 and
-// CatCommon.CommonData.Resource.GetResourceString share one id space and so one lookup.
+// GeneratedHelpers.StringTable.Get and CatCommon.CommonData.Resource.GetResourceString share one
+// id space and so one lookup.
 using System.Drawing;
 
 namespace GeneratedHelpers
@@ -12,11 +12,6 @@ namespace GeneratedHelpers
         public static string Get(int id)
         {
             return "#" + id;
-        }
-
-        public static string c43344be878145cd8d2152d7a2d0a0476(int id)
-        {
-            return Get(id);
         }
     }
 

@@ -31,7 +31,7 @@ namespace CatDataCollector
             try
             {
                 fieldChooserForm.Populate();
-                DialogResult fieldChooserFormResult = this.fieldChooserForm.ShowDialog();
+                this.fieldChooserForm.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -43,7 +43,7 @@ namespace CatDataCollector
         {
             try
             {
-                DialogResult dataFilterFormResult = this.dataFilterForm.ShowDialog();
+                this.dataFilterForm.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -55,7 +55,7 @@ namespace CatDataCollector
         {
             try
             {
-                DialogResult optionsFormResult = this.optionsForm.ShowDialog();
+                this.optionsForm.ShowDialog();
             }
             catch (Exception ex)
             {

@@ -45,7 +45,7 @@ namespace CatDataCollector
                     {
                         // Each header and each cell is followed by the separator, so every line
                         // ends with one trailing separator.
-                        szLine = szLine.ToString() + this.dataGrid.Columns[nCol].HeaderText + System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator;
+                        szLine = szLine + this.dataGrid.Columns[nCol].HeaderText + System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator;
                     }
                 }
 
@@ -241,9 +241,9 @@ namespace CatDataCollector
                                      string.Compare(dr.Cells[this.recordTypeColumnName].Value.ToString(), CommonData.mszModeBootBin) == 0 ||
                                      string.Compare(dr.Cells[this.recordTypeColumnName].Value.ToString(), CommonData.mszModeAugTN ) == 0)
                                 {
-                                    int iWP1 = Convert.ToInt32(dr.Cells[this.satellitesColumnName].Value);
+                                    int satellites = Convert.ToInt32(dr.Cells[this.satellitesColumnName].Value);
 
-                                    float voltage  = Convert.ToSingle(dr.Cells[this.precisionColumnName].Value);
+                                    float precision = Convert.ToSingle(dr.Cells[this.precisionColumnName].Value);
 
                                     // Get Custom Label
                                     bool bCustomLabelData = false;
@@ -308,7 +308,7 @@ namespace CatDataCollector
                                         // counted row can be written. A sample value of zero makes
                                         // the modulo throw, which ends the whole export in the
                                         // catch below.
-                                        if ((iCount % iSample != 0) || (iWP1 < iSatellites) || (voltage > iPrecision))
+                                        if ((iCount % iSample != 0) || (satellites < iSatellites) || (precision > iPrecision))
                                         {
                                             continue;
                                         }
@@ -368,12 +368,12 @@ namespace CatDataCollector
                                     kmlout.WriteStartElement(KmlData.mszSchemaData);
                                     // The coordinates are written longitude first, then latitude,
                                     // then altitude, for example "135.5,34.7,12".
-                                    string str7 = strDecLon + KmlData.mszCoordSeparator + strDecLat + KmlData.mszCoordSeparator + strDecAlt;
+                                    string coordinates = strDecLon + KmlData.mszCoordSeparator + strDecLat + KmlData.mszCoordSeparator + strDecAlt;
                                     // Every written placemark adds its longitude, latitude and
                                     // altitude to the route line, in grid order, so filtered-out
                                     // rows leave gaps the line simply jumps over.
-                                    strCoordinates = strCoordinates + str7 + System.Environment.NewLine;
-                                    kmlout.WriteElementString(KmlData.mszCoordinates, str7);
+                                    strCoordinates = strCoordinates + coordinates + System.Environment.NewLine;
+                                    kmlout.WriteElementString(KmlData.mszCoordinates, coordinates);
                                     kmlout.WriteEndElement();
 
                                     if (bCustomLabelData)

@@ -40,8 +40,8 @@ namespace CatDataCollector
 
                 // Both events are reset before the worker starts, so the new run never sees a
                 // signal left over from an earlier load.
-                bool bReset = populateStartEvent.Reset();
-                bool bReset1 = populateDoneEvent.Reset();
+                populateStartEvent.Reset();
+                populateDoneEvent.Reset();
 
                 populateThread = new Thread(RunPopulate);
                 populateThread.Name = CatDataForm.FormText;
@@ -49,7 +49,7 @@ namespace CatDataCollector
 
                 // ShowDialog blocks here in a modal loop until FinishPopulate closes waitForm. The
                 // loop keeps pumping messages while the worker runs.
-                DialogResult res = waitForm.ShowDialog();
+                waitForm.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -110,14 +110,14 @@ namespace CatDataCollector
                 CatDataTable.CatDataTable.Instance.mRows = 0;
                 CatDataTable.CatDataTable.Instance.mColumns = 0;
 
-                bool bReset = referenceStartEvent.Reset();
-                bool bReset1 = referenceDoneEvent.Reset();
+                referenceStartEvent.Reset();
+                referenceDoneEvent.Reset();
 
                 referenceThread = new Thread(RunReference);
                 referenceThread.Name = CatDataForm.FormText;
                 referenceThread.Start();
 
-                DialogResult res = waitForm.ShowDialog();
+                waitForm.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -218,7 +218,7 @@ namespace CatDataCollector
             try
             {
                 string dataFolder = string.Empty;
-                bool found = CatRegistry.Instance.GetDataFolder(ref dataFolder);
+                CatRegistry.Instance.GetDataFolder(ref dataFolder);
 
                 saveFileDialog.InitialDirectory = dataFolder;
                 saveFileDialog.OverwritePrompt = true;
@@ -246,7 +246,7 @@ namespace CatDataCollector
             try
             {
                 string dataFolder = string.Empty;
-                bool found = CatRegistry.Instance.GetDataFolder(ref dataFolder);
+                CatRegistry.Instance.GetDataFolder(ref dataFolder);
 
                 saveFileDialog.InitialDirectory = dataFolder;
                 saveFileDialog.OverwritePrompt = true;
@@ -277,7 +277,7 @@ namespace CatDataCollector
             try
             {
                 string dataFolder = string.Empty;
-                bool found = CatRegistry.Instance.GetDataFolder(ref dataFolder);
+                CatRegistry.Instance.GetDataFolder(ref dataFolder);
 
                 // A local dialog is used, so the HTML filter does not replace the filter on the
                 // shared saveFileDialog.
@@ -305,15 +305,15 @@ namespace CatDataCollector
         {
             try
             {
-                bool bReset = exportStartEvent.Reset();
-                bool bReset1 = exportStopEvent.Reset();
+                exportStartEvent.Reset();
+                exportStopEvent.Reset();
 
                 exportThread = new Thread(RunExport);
                 exportThread.Name = CatDataForm.FormText;
                 exportThread.Start();
 
                 // Returns once OpenExportedFile closes the wait form.
-                DialogResult res = waitForm.ShowDialog();
+                waitForm.ShowDialog();
             }
             catch (Exception ex)
             {
@@ -359,7 +359,7 @@ namespace CatDataCollector
 
                 string msg = LanguageData.Instance.GetTagFromName("Open", "Could not open the file because no application is configured to so:");
                 string str = msg + Environment.NewLine + exportFileName;
-                DialogResult res = MessageBox.Show(str, title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(str, title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
 
@@ -410,7 +410,7 @@ namespace CatDataCollector
 
                 // Excel collections are 1-based, and only the first sheet is formatted.
                 Excel.Worksheet ws = (Excel.Worksheet)wb.Sheets[1];
-                Excel.Range rg = (Excel.Range)ws.UsedRange;
+                Excel.Range rg = ws.UsedRange;
 
                 DateFormat df = CatRegistry.Instance.GetDateFormat();
 

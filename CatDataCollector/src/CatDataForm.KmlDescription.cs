@@ -223,7 +223,7 @@ namespace CatDataCollector
                     }
                     if (useDataSensitivityControl == true)
                     {
-                        strKmlTag += BuildReportText(isExtended, strDataBackgroundColor, GeneratedHelpers.StringTable.c43344be878145cd8d2152d7a2d0a0476(1473),
+                        strKmlTag += BuildReportText(isExtended, strDataBackgroundColor, GeneratedHelpers.StringTable.Get(1473),
                                                                     dgvRow.Cells[ColumnSensitivityControl].Value.ToString(), "");
 
                     }
@@ -425,14 +425,14 @@ namespace CatDataCollector
                 string strKmlRowOpening = string.Empty;
                 if (isExtended)
                 {
-                    strKmlRowOpening = GeneratedHelpers.StringTable.c43344be878145cd8d2152d7a2d0a0476(12413) + System.Environment.NewLine;
+                    strKmlRowOpening = GeneratedHelpers.StringTable.Get(12413) + System.Environment.NewLine;
                 }
 
                 return strKmlRowOpening;
             }
             catch (Exception ex)
             {
-                ExceptionLog.Instance.Write(GeneratedHelpers.StringTable.c43344be878145cd8d2152d7a2d0a0476(12450), ex);
+                ExceptionLog.Instance.Write(GeneratedHelpers.StringTable.Get(12450), ex);
                 return string.Empty;
             }
         }

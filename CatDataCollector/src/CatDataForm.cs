@@ -175,7 +175,7 @@ namespace CatDataCollector {
             referenceDropDown = new ToolStripDropDown();
             // Choosing a reference calls OnReferenceSelected.
             referenceControl.SetReferenceEvent(new CatDataCollector.CatDataEvent.CatDataEvent.ReferenceEventHandler(OnReferenceSelected)); 
-            int toolStripItemIndex = referenceDropDown.Items.Add(referenceHost);
+            referenceDropDown.Items.Add(referenceHost);
             ReferenceDropDown.DropDown = referenceDropDown;
         }
 
